@@ -1,0 +1,5 @@
+namespace sellavan.Shared.HttpRequestModels.Orders;
+public class GetPartsOrdersByDossierNumberRequestModel : GetPartsOrdersRequestModel
+{
+    public int DossierNumber { get; set; }
+}
