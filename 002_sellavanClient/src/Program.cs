@@ -3,7 +3,6 @@ using sellavan.Client;
 using sellavan.Client.AuthenticationStateProviders;
 using sellavan.Client.Services;
 using sellavan.Client.ViewModels;
-using sellavan.Shared.HttpRequestModels.Identity;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Microsoft.AspNetCore.Authorization;

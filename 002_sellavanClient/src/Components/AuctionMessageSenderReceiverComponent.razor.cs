@@ -1,5 +1,4 @@
 using sellavan.Client.AuthenticationStateProviders;
-using sellavan.Client.Extensions;
 using sellavan.Client.ViewModels;
 using sellavan.Shared.HttpRequestModels.AuctionMessages;
 using sellavan.Shared.Models;
@@ -143,7 +142,7 @@ public class AuctionMessageSenderReceiverComponent : ComponentBase, IDisposable
             itemBuilder.OpenComponent<MudIconButton>(15);
             itemBuilder.AddAttribute(16, "Style", "height: 80px;");
             itemBuilder.AddAttribute(17, "Variant", Variant.Filled);
-            itemBuilder.AddAttribute(18, "DisableElevation", true);
+            itemBuilder.AddAttribute(18, "DropShadow", false);
             itemBuilder.AddAttribute(19, "Color", Color.Primary);
             itemBuilder.AddAttribute(20, "Icon", Icons.Material.Filled.Send);
             // Empty or whitespace-only text keeps the button disabled, so a blank message cannot

@@ -123,8 +123,7 @@ public class BadaVehicleSelectionComponent : ComponentBase
             builder.AddAttribute(14, "Elevation", 0);
             builder.AddAttribute(15, "ChildContent", (RenderFragment)(paperBuilder =>
             {
-                paperBuilder.OpenComponent<MudList>(16);
-                paperBuilder.AddAttribute(17, "Clickable", true);
+                paperBuilder.OpenComponent<MudList<BadaVehicleModel>>(16);
                 paperBuilder.AddAttribute(18, "ChildContent", (RenderFragment)this.BuildModelList);
                 paperBuilder.CloseComponent();
             }));
@@ -146,12 +145,22 @@ public class BadaVehicleSelectionComponent : ComponentBase
 
         foreach (var model in this.BadaVehicleSelectionViewModel.VehiclesModels)
         {
-            builder.OpenComponent<MudListItem>(0);
+            builder.OpenComponent<MudListItem<BadaVehicleModel>>(0);
             // Each iteration gets its own model variable, so every click handler selects the model
             // of its own row.
             builder.AddAttribute(1, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ModelClicked(model)));
-            builder.AddAttribute(2, "AvatarClass", model.MakeStyleClass);
-            builder.AddAttribute(3, "Avatar", Icons.Material.Filled.Help);
+            builder.AddAttribute(2, "AvatarContent", (RenderFragment)(avatar =>
+            {
+                avatar.OpenComponent<MudAvatar>(0);
+                avatar.AddAttribute(1, "Class", model.MakeStyleClass);
+                avatar.AddAttribute(2, "ChildContent", (RenderFragment)(icon =>
+                {
+                    icon.OpenComponent<MudIcon>(0);
+                    icon.AddAttribute(1, "Icon", Icons.Material.Filled.Help);
+                    icon.CloseComponent();
+                }));
+                avatar.CloseComponent();
+            }));
             builder.AddAttribute(4, "Dense", (bool?)true);
             builder.AddAttribute(5, "Text", model.ToString());
             builder.CloseComponent();
@@ -164,7 +173,7 @@ public class BadaVehicleSelectionComponent : ComponentBase
 
             foreach (var version in model.Versions)
             {
-                builder.OpenComponent<MudListItem>(6);
+                builder.OpenComponent<MudListItem<BadaVehicleModel>>(6);
                 builder.AddAttribute(7, "Text", version.Name);
                 builder.AddAttribute(8, "Dense", (bool?)true);
                 builder.AddAttribute(9, "NestedList", (RenderFragment)(nestedBuilder =>
@@ -173,7 +182,7 @@ public class BadaVehicleSelectionComponent : ComponentBase
                     // the vehicle.
                     foreach (var detail in version.Details)
                     {
-                        nestedBuilder.OpenComponent<MudListItem>(10);
+                        nestedBuilder.OpenComponent<MudListItem<BadaVehicleModel>>(10);
                         nestedBuilder.AddAttribute(11, "Text", detail.ToString());
                         nestedBuilder.AddAttribute(12, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => this.VersionDetailClicked(detail)));
                         nestedBuilder.AddAttribute(13, "Dense", (bool?)true);

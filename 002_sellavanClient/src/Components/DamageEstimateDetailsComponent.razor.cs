@@ -1,4 +1,4 @@
-using sellavan.Shared.Models.DossierDetail.DamageEstimate;
+using static sellavan.Shared.Models.DossierDetail.DamageEstimate;
 using Microsoft.AspNetCore.Components;
 
 namespace sellavan.Client.Components;

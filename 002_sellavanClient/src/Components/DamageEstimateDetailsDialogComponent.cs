@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using sellavan.Shared.Helpers;
-using sellavan.Shared.Models.DossierDetail.DamageEstimate;
+using static sellavan.Shared.Models.DossierDetail.DamageEstimate;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -86,9 +86,9 @@ public class DashboardDossierTypes : ComponentBase
 
                     item.OpenElement(21, "div");
                     item.OpenComponent<MudSwitch<bool>>(22);
-                    item.AddAttribute(23, "Checked", SelectUnselect);
+                    item.AddAttribute(23, "Value", SelectUnselect);
                     item.AddAttribute(24, "Color", Color.Primary);
-                    item.AddAttribute(25, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool e) => OnSelectUnselectAll(e)));
+                    item.AddAttribute(25, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool e) => OnSelectUnselectAll(e)));
                     item.AddAttribute(26, "Label", SelectUnselect ? "Deseleziona tutti" : "Seleziona tutti");
                     item.CloseComponent();
                     item.CloseElement();

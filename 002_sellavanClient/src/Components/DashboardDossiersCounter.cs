@@ -10,7 +10,7 @@ namespace sellavan.Client.Components
     {
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {
-            __builder.OpenComponent<MudBlazor.MudChip>(0);
+            __builder.OpenComponent<MudBlazor.MudChip<string>>(0);
             __builder.AddAttribute(1, "Style", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(_style));
             __builder.AddAttribute(2, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
                 __builder2.AddContent(3, CounterInfo.StatusLabel);

@@ -24,8 +24,8 @@ public class DashboardSupervisor : ComponentBase
         builder.OpenComponent<MudCheckBox<bool>>(0);
         builder.AddAttribute(1, "Dense", true);
         builder.AddAttribute(2, "Color", Color.Primary);
-        builder.AddAttribute(3, "Checked", Checked);
-        builder.AddAttribute(4, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => Checked = value));
+        builder.AddAttribute(3, "Value", Checked);
+        builder.AddAttribute(4, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => Checked = value));
         builder.AddAttribute(5, "ChildContent", (RenderFragment)(content => content.AddContent(6, Supervisor)));
         builder.CloseComponent();
     }

@@ -66,9 +66,9 @@ public class DashboardSupervisors : ComponentBase
 
                     item.OpenElement(20, "div");
                     item.OpenComponent<MudSwitch<bool>>(21);
-                    item.AddAttribute(22, "Checked", SelectUnselect);
+                    item.AddAttribute(22, "Value", SelectUnselect);
                     item.AddAttribute(23, "Color", Color.Primary);
-                    item.AddAttribute(24, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool e) => OnSelectUnselectAll(e)));
+                    item.AddAttribute(24, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool e) => OnSelectUnselectAll(e)));
                     item.AddAttribute(25, "Label", SelectUnselect ? "Deseleziona tutti" : "Seleziona tutti");
                     item.CloseComponent();
                     item.CloseElement();

@@ -42,7 +42,7 @@ namespace sellavan.Client.Components
                     {
                         field.OpenComponent<MudAutocomplete<string>>(23);
                         field.AddAttribute(24, "Label", "Tipo pratica");
-                        field.AddAttribute(25, "SearchFunc", new Func<string, Task<IEnumerable<string>>>(Search1));
+                        field.AddAttribute(25, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<string>>>(Search1));
                         // Both flags are never assigned here, so they stay false: clearing the
                         // text does not reset the value, and typed text is not replaced by the
                         // selected value.
@@ -101,7 +101,7 @@ namespace sellavan.Client.Components
         /// Empty or null search text returns all types; otherwise a case-insensitive substring
         /// match, so "mecc" finds "Meccanica".
         /// </summary>
-        private async Task<IEnumerable<string>> Search1(string value)
+        private async Task<IEnumerable<string>> Search1(string value, CancellationToken cancellationToken)
         {
             // The short delay makes the method genuinely asynchronous, as the autocomplete expects
             // a Task.

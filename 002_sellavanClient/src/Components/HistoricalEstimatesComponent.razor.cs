@@ -28,7 +28,7 @@ namespace sellavan.Client.Components
 
         bool isSmall = false;
 
-        private Guid _subscriptionId;
+        private readonly Guid _subscriptionId = Guid.NewGuid();
 
         /// <summary>
         /// List of estimates
@@ -41,7 +41,7 @@ namespace sellavan.Client.Components
         /// </summary>
         private List<EstimateExt> EstimatesExt { get; set; } = null!;
 
-        [Inject] private IBreakpointService BreakpointListener { get; set; } = null!;
+        [Inject] private IBrowserViewportService BreakpointListener { get; set; } = null!;
 
         /// <summary>
         /// Define event for show details
@@ -69,15 +69,13 @@ namespace sellavan.Client.Components
             {
                 // The subscription needs the JS interop that is only available once the component
                 // has rendered, so it is made on the first render only.
-                var result = await BreakpointListener.Subscribe(OnBreakpointChanged, new ResizeOptions
+                await BreakpointListener.SubscribeAsync(_subscriptionId, args => OnBreakpointChanged(args.Breakpoint), new ResizeOptions
                 {
                     ReportRate = 250,
                     NotifyOnBreakpointOnly = true,
                 });
 
-                // This id is kept so DisposeAsync can remove the same subscription; until the
-                // first render finishes it is still the empty Guid.
-                _subscriptionId = result.SubscriptionId;
+                // DisposeAsync removes the subscription made under the same id.
 
                 // The first breakpoint notification may already have changed isSmall, so the table
                 // is re-rendered once more with the right column widths.
@@ -142,7 +140,7 @@ namespace sellavan.Client.Components
         {
             // Unsubscribing stops the listener from calling OnBreakpointChanged on a component
             // that has been disposed.
-            await BreakpointListener.Unsubscribe(_subscriptionId);
+            await BreakpointListener.UnsubscribeAsync(_subscriptionId);
         }
 
         /// <summary>

@@ -131,14 +131,13 @@ namespace sellavan.Client.Components
                     container.AddAttribute(22, "Elevation", 0);
                     container.AddAttribute(23, "ChildContent", (RenderFragment)(paper =>
                     {
-                        paper.OpenComponent<MudList>(24);
-                        paper.AddAttribute(25, "Clickable", true);
+                        paper.OpenComponent<MudList<object>>(24);
                         paper.AddAttribute(26, "ChildContent", (RenderFragment)(list =>
                         {
                             foreach (var make in SearchFleetVehicleViewModel.SearchVehiclesResult.Makes)
                             {
-                                list.OpenComponent<MudListItem>(27);
-                                list.AddAttribute(28, "Avatar", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.48 2 2 6.48 2 12s4.48 10 10 10 10-4.48 10-10S17.52 2 12 2zm1 17h-2v-2h2v2zm2.07-7.75l-.9.92C13.45 12.9 13 13.5 13 15h-2v-.5c0-1.1.45-2.1 1.17-2.83l1.24-1.26c.37-.36.59-.86.59-1.41 0-1.1-.9-2-2-2s-2 .9-2 2H8c0-2.21 1.79-4 4-4s4 1.79 4 4c0 .88-.36 1.68-.93 2.25z\"/>");
+                                list.OpenComponent<MudListItem<object>>(27);
+                                list.AddAttribute(28, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M12 2C6.48 2 2 6.48 2 12s4.48 10 10 10 10-4.48 10-10S17.52 2 12 2zm1 17h-2v-2h2v2zm2.07-7.75l-.9.92C13.45 12.9 13 13.5 13 15h-2v-.5c0-1.1.45-2.1 1.17-2.83l1.24-1.26c.37-.36.59-.86.59-1.41 0-1.1-.9-2-2-2s-2 .9-2 2H8c0-2.21 1.79-4 4-4s4 1.79 4 4c0 .88-.36 1.68-.93 2.25z\"/>");
                                 list.AddAttribute(29, "Dense", (bool?)true);
                                 list.AddAttribute(30, "Text", make.Description);
                                 list.CloseComponent();
@@ -149,7 +148,7 @@ namespace sellavan.Client.Components
                                 {
                                     foreach (var model in make.Models)
                                     {
-                                        list.OpenComponent<MudListItem>(31);
+                                        list.OpenComponent<MudListItem<object>>(31);
                                         list.AddAttribute(32, "Text", model.Description);
                                         list.AddAttribute(33, "Dense", (bool?)true);
                                         list.AddAttribute(34, "NestedList", (RenderFragment)(nested =>
@@ -159,7 +158,7 @@ namespace sellavan.Client.Components
                                             // all three levels.
                                             foreach (var version in model.Versions)
                                             {
-                                                nested.OpenComponent<MudListItem>(35);
+                                                nested.OpenComponent<MudListItem<object>>(35);
                                                 // The lambda captures the loop variables; C# foreach
                                                 // gives a fresh variable per iteration, so each item
                                                 // keeps its own codes.

@@ -52,22 +52,22 @@ namespace sellavan.Client.Components
         {
             builder.AddMarkupContent(0, "<strong style=\"margin-left:4px\">Monta gomme:</strong>\r\n");
             builder.OpenComponent<MudRadioGroup<string>>(1);
-            builder.AddAttribute(2, "SelectedOption", _tyreOnBoard);
-            builder.AddAttribute(3, "SelectedOptionChanged", EventCallback.Factory.Create<string>(this, OnSelectedOptionChanged));
+            builder.AddAttribute(2, "Value", _tyreOnBoard);
+            builder.AddAttribute(3, "ValueChanged", EventCallback.Factory.Create<string>(this, OnSelectedOptionChanged));
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(group =>
             {
                 group.OpenComponent<MudRadio<string>>(5);
-                group.AddAttribute(6, "Option", "E");
+                group.AddAttribute(6, "Value", "E");
                 group.AddAttribute(7, "ChildContent", (RenderFragment)(radio => radio.AddContent(8, "Estive")));
                 group.CloseComponent();
 
                 group.OpenComponent<MudRadio<string>>(10);
-                group.AddAttribute(11, "Option", "I");
+                group.AddAttribute(11, "Value", "I");
                 group.AddAttribute(12, "ChildContent", (RenderFragment)(radio => radio.AddContent(13, "Invernali")));
                 group.CloseComponent();
 
                 group.OpenComponent<MudRadio<string>>(15);
-                group.AddAttribute(16, "Option", "F");
+                group.AddAttribute(16, "Value", "F");
                 group.AddAttribute(17, "ChildContent", (RenderFragment)(radio => radio.AddContent(18, "4 Stagioni")));
                 group.CloseComponent();
             }));

@@ -65,7 +65,7 @@ namespace sellavan.Client.Pages
             }
         }
 
-        private async Task<TableData<AuctionMessageInfo>> ServerReload(TableState state)
+        private async Task<TableData<AuctionMessageInfo>> ServerReload(TableState state, CancellationToken cancellationToken)
         {
             // MudTable pages are zero-based and are passed here plus one, so the first page (0) is
             // requested as page 1.
@@ -84,7 +84,7 @@ namespace sellavan.Client.Pages
         private async Task FindMessagesByPlate()
         {
             // A blank plate clears the filter and lists all messages.
-            AuctionMessagesViewModel.SearchBy = string.IsNullOrWhiteSpace(AuctionMessagesViewModel.VehiclePlate) ? AuctionMessagesSearchBy.All : AuctionMessagesSearchBy.ByVehiclePlate;
+            AuctionMessagesViewModel.SearchBy = string.IsNullOrWhiteSpace(AuctionMessagesViewModel.VehiclePlate) ? AuctionMessagesSearchBy.none : AuctionMessagesSearchBy.plate;
             await _table.ReloadServerData();
         }
 
@@ -99,7 +99,7 @@ namespace sellavan.Client.Pages
 
         private async Task FindMessagesByDossierNumber()
         {
-            AuctionMessagesViewModel.SearchBy = string.IsNullOrWhiteSpace(DossierNumber) ? AuctionMessagesSearchBy.All : AuctionMessagesSearchBy.ByDossierNumber;
+            AuctionMessagesViewModel.SearchBy = string.IsNullOrWhiteSpace(DossierNumber) ? AuctionMessagesSearchBy.none : AuctionMessagesSearchBy.dossierNumber;
             await _table.ReloadServerData();
         }
 

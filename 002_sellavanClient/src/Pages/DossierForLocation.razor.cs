@@ -335,7 +335,7 @@ namespace sellavan.Client.Pages
                                 item.OpenElement(64, "div");
                                 item.AddAttribute(65, "class", "flex-none");
                                 item.OpenComponent<MudIconButton>(66);
-                                item.AddAttribute(67, "DisableElevation", true);
+                                item.AddAttribute(67, "DropShadow", false);
                                 item.AddAttribute(68, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M15.5 14h-.79l-.28-.27C15.41 12.59 16 11.11 16 9.5 16 5.91 13.09 3 9.5 3S3 5.91 3 9.5 5.91 16 9.5 16c1.61 0 3.09-.59 4.23-1.57l.27.28v.79l5 4.99L20.49 19l-4.99-5zm-6 0C7.01 14 5 11.99 5 9.5S7.01 5 9.5 5 14 7.01 14 9.5 11.99 14 9.5 14z\"/>");
                                 item.AddAttribute(69, "Variant", Variant.Filled);
                                 item.AddAttribute(70, "Color", Color.Primary);
@@ -480,7 +480,7 @@ namespace sellavan.Client.Pages
                                 item.AddAttribute(164, "Label", "Immatricolazione");
                                 item.AddAttribute(165, "Margin", Margin.Dense);
                                 item.AddAttribute(166, "DateFormat", "dd/MM/yyyy");
-                                item.AddAttribute(167, "InputVariant", Variant.Outlined);
+                                item.AddAttribute(167, "Variant", Variant.Outlined);
                                 item.AddAttribute(168, "PickerVariant", PickerVariant.Dialog);
                                 item.AddAttribute(169, "Date", DossierForLocationViewModel.DossierDetail.DossierVehicle.RegistrationDate);
                                 item.AddAttribute(170, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, value => DossierForLocationViewModel.DossierDetail.DossierVehicle.RegistrationDate = value));
@@ -538,7 +538,6 @@ namespace sellavan.Client.Pages
                                 item.AddAttribute(207, "Label", "Sottotipo Car/Van");
                                 item.AddAttribute(208, "Margin", Margin.Dense);
                                 item.AddAttribute(209, "Variant", Variant.Outlined);
-                                item.AddAttribute(210, "OffsetY", true);
                                 item.AddAttribute(211, "Required", true);
                                 // The options must stay in step with the CarClass switch in
                                 // SearchFleetVehicle, which only produces 0, 1 or 3.
@@ -574,7 +573,6 @@ namespace sellavan.Client.Pages
                                 item.AddAttribute(237, "Label", "Tipo pratica");
                                 item.AddAttribute(238, "Margin", Margin.Dense);
                                 item.AddAttribute(239, "Variant", Variant.Outlined);
-                                item.AddAttribute(240, "OffsetY", true);
                                 item.AddAttribute(241, "Required", true);
                                 // The DossierType codes are not contiguous: 1, 2, 7, 8, 3, 10,
                                 // listed in display order. Value 0 is a disabled placeholder, so
@@ -675,7 +673,6 @@ namespace sellavan.Client.Pages
                                 item.OpenComponent<MudSelect<int>>(323);
                                 item.AddAttribute(324, "Label", "OnRent/IDLE");
                                 item.AddAttribute(325, "Variant", Variant.Outlined);
-                                item.AddAttribute(326, "OffsetY", true);
                                 item.AddAttribute(327, "Required", true);
                                 item.AddAttribute(328, "Margin", Margin.Dense);
                                 // Bound through the IsOnRent property, so choosing an option
@@ -811,7 +808,7 @@ namespace sellavan.Client.Pages
                         item.OpenComponent<MudButton>(422);
                         item.AddAttribute(423, "FullWidth", true);
                         item.AddAttribute(424, "Variant", Variant.Filled);
-                        item.AddAttribute(425, "DisableElevation", true);
+                        item.AddAttribute(425, "DropShadow", false);
                         item.AddAttribute(426, "Color", Color.Primary);
                         item.AddAttribute(427, "EndIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M2.01 21L23 12 2.01 3 2 10l15 2-15 2z\"/>");
                         // Send and delete are both disabled once the dossier has been sent to the
@@ -854,7 +851,7 @@ namespace sellavan.Client.Pages
                         item.OpenComponent<MudButton>(451);
                         item.AddAttribute(452, "FullWidth", true);
                         item.AddAttribute(453, "Variant", Variant.Filled);
-                        item.AddAttribute(454, "DisableElevation", true);
+                        item.AddAttribute(454, "DropShadow", false);
                         item.AddAttribute(455, "Color", Color.Error);
                         item.AddAttribute(456, "EndIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M6 19c0 1.1.9 2 2 2h8c1.1 0 2-.9 2-2V7H6v12zM19 4h-3.5l-1-1h-5l-1 1H5v2h14V4z\"/>");
                         item.AddAttribute(457, "Disabled", DossierForLocationViewModel.DossierDetail.DossierInfo.IsSendedToSupervisor);

@@ -64,7 +64,7 @@ namespace sellavan.Client.Pages
         {
             // Closing the picker with true commits the chosen date to the bound view model
             // property before the reload reads it.
-            mudDate.Close(true);
+            await mudDate.CloseAsync(true);
 
             await _table.ReloadServerData();
         }
@@ -109,7 +109,7 @@ namespace sellavan.Client.Pages
             await PartsOrdersViewModel.RetrieveSuppliersAsync();
         }
 
-        private async Task<TableData<PartsOrderInfo>> ServerReload(TableState state)
+        private async Task<TableData<PartsOrderInfo>> ServerReload(TableState state, CancellationToken cancellationToken)
         {
             // MudTable pages are zero-based while the view model takes a one-based page, so table
             // page 0 is requested as page 1.

@@ -99,7 +99,7 @@ namespace sellavan.Client.Pages
             // The callback type takes one IBrowserFile, so each pick is handled as a single file.
             builder.AddAttribute(3, "FilesChanged", EventCallback.Factory.Create<IBrowserFile>(this, OtherVehicleInfoUploadFile));
             builder.AddAttribute(4, "MaximumFileCount", 100);
-            builder.AddAttribute(5, "ButtonTemplate", UploadButton("Altre info veicoli"));
+            builder.AddAttribute(5, "ActivatorContent", UploadButton("Altre info veicoli"));
             builder.CloseComponent();
 
             builder.AddMarkupContent(6, "\r\n");
@@ -108,23 +108,20 @@ namespace sellavan.Client.Pages
             builder.AddAttribute(8, "Accept", ".csv");
             builder.AddAttribute(9, "FilesChanged", EventCallback.Factory.Create<IBrowserFile>(this, PO_UploadFile));
             builder.AddAttribute(10, "MaximumFileCount", 100);
-            builder.AddAttribute(11, "ButtonTemplate", UploadButton("PO"));
+            builder.AddAttribute(11, "ActivatorContent", UploadButton("PO"));
             builder.CloseComponent();
         }
 
         /// <summary>
-        /// Builds the button for a file upload. The template receives the id of the hidden input.
+        /// Builds the button for a file upload; MudFileUpload opens the browser's file picker when
+        /// its activator is clicked.
         /// </summary>
-        private static RenderFragment<string> UploadButton(string label) => inputId => buttonBuilder =>
+        private static RenderFragment UploadButton(string label) => buttonBuilder =>
         {
             buttonBuilder.OpenComponent<MudButton>(0);
-            // Rendering as a label tied to the input id makes a click open the browser's file
-            // picker.
-            buttonBuilder.AddAttribute(1, "HtmlTag", "label");
             buttonBuilder.AddAttribute(2, "Variant", Variant.Filled);
             buttonBuilder.AddAttribute(3, "Color", Color.Primary);
             buttonBuilder.AddAttribute(4, "StartIcon", UploadIcon);
-            buttonBuilder.AddAttribute(5, "for", inputId);
             buttonBuilder.AddAttribute(6, "ChildContent", (RenderFragment)(contentBuilder =>
             {
                 contentBuilder.AddMarkupContent(7, "\r\n            " + label + "\r\n        ");

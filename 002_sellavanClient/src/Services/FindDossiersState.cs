@@ -1,22 +1,5 @@
 namespace sellavan.Client.Services
 {
-    public interface IFindDossiersState
-    {
-        enSearchBy SearchBy { get; }
-        string DossierNumber { get; set; }
-        string Plate { get; set; }        
-        int RepairerId { get; set; }
-        void Initialize();
-
-        public enum enSearchBy
-        {
-            none, //displayed dossiers with state in opened, mail sent
-            dossierNumber,
-            plate,
-            repairer //displays dossiers with state NOT in closed
-        }
-    }
-
     public class FindDossiersState : IFindDossiersState
     {
         /// <summary>

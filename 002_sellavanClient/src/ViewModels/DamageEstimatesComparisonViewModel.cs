@@ -1,6 +1,6 @@
 using sellavan.Client.Services;
 using sellavan.Shared.Models;
-using sellavan.Shared.Models.DossierDetail;
+using static sellavan.Shared.Models.DossierDetail;
 namespace sellavan.Client.ViewModels
 {
     /// <summary>

@@ -2,7 +2,7 @@ using sellavan.Client.Services;
 using sellavan.Client.ViewModels;
 using sellavan.Shared.HttpRequestModels;
 using sellavan.Shared.Models;
-using sellavan.Shared.Models.DossierDetail;
+using static sellavan.Shared.Models.DossierDetail;
 using System.Net.Http;
 
 namespace sellavan.Client.ViewModels;

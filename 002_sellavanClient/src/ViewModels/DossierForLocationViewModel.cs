@@ -1,7 +1,7 @@
 using sellavan.Client.Services;
 using sellavan.Shared.HttpRequestModels;
 using sellavan.Shared.Models;
-using sellavan.Shared.Models.DossierDetail;
+using static sellavan.Shared.Models.DossierDetail;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 

@@ -2,9 +2,8 @@ using sellavan.Client.Services;
 using sellavan.Shared.Helpers;
 using sellavan.Shared.HttpRequestModels;
 using sellavan.Shared.Models;
-using sellavan.Shared.Models.DossierDetail;
-using sellavan.Shared.Models.DossierDetail.DamageEstimate;
-using sellavan.Shared.Models.DossierDetail.Note;
+using static sellavan.Shared.Models.DossierDetail;
+using static sellavan.Shared.Models.DossierDetail.DamageEstimate;
 using System.Net.Http.Json;
 
 namespace sellavan.Client.ViewModels

@@ -1,5 +1,4 @@
 using sellavan.Client.Services;
-using sellavan.Client.SupervisorPortal.Pages;
 using sellavan.Shared.Models;
 
 namespace sellavan.Client.ViewModels {
