@@ -19,6 +19,19 @@ public class Program
     {
         var builder = WebAssemblyHostBuilder.CreateDefault(args);
         builder.RootComponents.Add<App>("#app");
+        ConfigureServices(builder.Services, builder.HostEnvironment);
+        // UseLoadingBar must wrap the builder before Build so the loading bar is attached when the
+        // app starts.
+        await builder.UseLoadingBar().Build().RunAsync();
+    }
+
+    /// <summary>
+    /// Every service of the app; the tests register them through here too.
+    /// </summary>
+    public static void ConfigureServices(IServiceCollection services, IWebAssemblyHostEnvironment hostEnvironment)
+    {
+        // Named like the host builder, so the registrations read as they do on it.
+        var builder = (Services: services, HostEnvironment: hostEnvironment);
         builder.Services.AddLoadingBar(options =>
         {
             options.LoadingBarColor = "#1E88E5";
@@ -95,8 +108,5 @@ public class Program
         // snackbar settings over the custom ones.
         builder.Services.AddMudServices();
         builder.Services.AddHttpClientInterceptor();
-        // UseLoadingBar must wrap the builder before Build so the loading bar is attached when the
-        // app starts.
-        await builder.UseLoadingBar().Build().RunAsync();
     }
 }

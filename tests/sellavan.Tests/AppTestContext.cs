@@ -1,0 +1,83 @@
+using Bunit;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+
+namespace sellavan.Tests;
+
+/// <summary>
+/// The client's own services, registered by its Program, talking to the stand-in back end in memory;
+/// bunit's JSInterop stands in for the browser, with a localStorage that keeps what is stored.
+/// </summary>
+public class AppTestContext : BunitContext
+{
+    public WebApplicationFactory<Program> Server { get; } = new();
+    public Dictionary<string, string?> LocalStorage { get; } = new();
+
+    public AppTestContext()
+    {
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        JSInterop.AddInvocationHandler(new LocalStorageGetItem(LocalStorage));
+        JSInterop.AddInvocationHandler(new LocalStorageSetOrRemove(LocalStorage));
+        // bunit's placeholders give way to the app's own authorization.
+        Services.RemoveAll<IAuthorizationService>();
+        Services.RemoveAll<IAuthorizationPolicyProvider>();
+        sellavan.Client.Program.ConfigureServices(Services, new HostEnvironment());
+        Services.AddHttpClient("BackEndServerHttpClient").ConfigurePrimaryHttpMessageHandler(() => Server.Server.CreateHandler());
+        Services.AddScoped(sp => new HttpClient(Server.Server.CreateHandler()) { BaseAddress = new Uri(HostEnvironment.Address + "api/") });
+    }
+
+    /// <summary>
+    /// Signs in through the stand-in's login, as the Login page does.
+    /// </summary>
+    public async Task SignInAsync(string userName, string password)
+    {
+        var result = await Services.GetRequiredService<sellavan.Client.Services.ILogonService>().GetToken(userName, password);
+        LocalStorage["authToken"] = result.Token;
+        LocalStorage["authTokenExpiry"] = result.Expiry.ToString("o");
+    }
+
+    protected override async ValueTask DisposeAsyncCore()
+    {
+        await base.DisposeAsyncCore();
+        await Server.DisposeAsync();
+    }
+
+    private class HostEnvironment : IWebAssemblyHostEnvironment
+    {
+        public const string Address = "http://localhost/";
+        public string Environment => "Development";
+        public string BaseAddress => Address;
+    }
+
+    private class LocalStorageGetItem(Dictionary<string, string?> items)
+        : JSRuntimeInvocationHandlerBase<string?>(invocation => invocation.Identifier == "localStorage.getItem", false)
+    {
+        protected override Task<string?> HandleAsync(JSRuntimeInvocation invocation)
+        {
+            base.HandleAsync(invocation);
+            return Task.FromResult(items.GetValueOrDefault((string)invocation.Arguments[0]!));
+        }
+    }
+
+    private class LocalStorageSetOrRemove(Dictionary<string, string?> items)
+        : JSRuntimeInvocationHandler(invocation => invocation.Identifier is "localStorage.setItem" or "localStorage.removeItem", false)
+    {
+        protected override Task<Microsoft.JSInterop.Infrastructure.IJSVoidResult> HandleAsync(JSRuntimeInvocation invocation)
+        {
+            base.HandleAsync(invocation);
+            var key = (string)invocation.Arguments[0]!;
+            if (invocation.Identifier == "localStorage.setItem")
+            {
+                items[key] = (string?)invocation.Arguments[1];
+            }
+            else
+            {
+                items.Remove(key);
+            }
+            return Task.FromResult<Microsoft.JSInterop.Infrastructure.IJSVoidResult>(null!);
+        }
+    }
+}
