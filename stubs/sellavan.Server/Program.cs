@@ -2,6 +2,7 @@
 // every api/ call the client makes from an in-memory store seeded from seed.json.
 using System.Text;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
+using Microsoft.AspNetCore.Mvc.Formatters;
 using Microsoft.IdentityModel.Tokens;
 using sellavan.Server;
 
@@ -11,7 +12,14 @@ builder.WebHost.UseStaticWebAssets();
 
 builder.Services.AddSingleton(Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json")));
 builder.Services.AddSingleton<TokenIssuer>();
-builder.Services.AddControllers();
+builder.Services.AddControllers(options =>
+    {
+        // Every answer is JSON: a string as a JSON string, and null as a JSON null.
+        options.OutputFormatters.RemoveType<StringOutputFormatter>();
+        options.OutputFormatters.RemoveType<HttpNoContentOutputFormatter>();
+    })
+    // The shared models' computed properties (colours, labels) are the client's to compute.
+    .AddJsonOptions(options => options.JsonSerializerOptions.IgnoreReadOnlyProperties = true);
 builder.Services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme)
     .AddJwtBearer(options =>
     {

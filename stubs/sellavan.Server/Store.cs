@@ -1,5 +1,6 @@
 // Stand-in back end: the in-memory store, seeded from seed.json at start; every change lives until the process ends.
 using System.Text.Json;
+using sellavan.Shared.HttpRequestModels;
 using sellavan.Shared.Models;
 
 namespace sellavan.Server;
@@ -27,11 +28,135 @@ public class AuctionMessage
     public bool Readed { get; set; }
 }
 
+/// <summary>
+/// A parent dossier ("pratica madre"), or a repairer's dossier when ParentId is set.
+/// </summary>
+public class Dossier
+{
+    public string? ParentId { get; set; }
+    public int RepairerId { get; set; }
+    public List<int> AppointedRepairerIds { get; set; } = [];
+    public string? Location { get; set; }
+    public string? Creator { get; set; }
+    public string? Supervisor { get; set; }
+    public string? Authority { get; set; }
+    public DateTime? ExpectedDeliveryDate { get; set; }
+    public DateTime? ValidationDate { get; set; }
+    public DateTime? ClosedDate { get; set; }
+    public List<string> History { get; set; } = [];
+    public DossierDetail.Info Info { get; set; } = new();
+    public DossierDetail.Vehicle Vehicle { get; set; } = new();
+    public DossierDetail.DefleetData Defleet { get; set; } = new();
+    public DossierDetail.DamageEstimate? Estimate { get; set; }
+
+    public string Id => Info.Id;
+
+    /// <summary>
+    /// Late: the expected delivery has passed and the vehicle is not back.
+    /// </summary>
+    public bool IsLate => ExpectedDeliveryDate < DateTime.Now && Info.AuctionStatus != 8;
+
+    public void AddHistory(string action, string? userName) => History.Add($"{DateTime.Now:dd/MM/yyyy HH:mm} {action} da {userName}");
+}
+
 public class Store
 {
     public List<User> Users { get; set; } = [];
     public List<Repairer> Repairers { get; set; } = [];
     public List<AuctionMessage> AuctionMessages { get; set; } = [];
+    public List<Dossier> Dossiers { get; set; } = [];
+    public List<DossierDetail.Attachment> Attachments { get; set; } = [];
+    public List<SearchVehiclesResult> Fleet { get; set; } = [];
+    public List<BadaVehicleModel> Catalogue { get; set; } = [];
+    public List<OtherVehicleInfoFromCsv> OtherVehicleInfos { get; set; } = [];
+    public Dictionary<string, string> TyresOnBoard { get; set; } = [];
+
+    public User? FindUser(System.Security.Claims.ClaimsPrincipal principal) =>
+        Users.FirstOrDefault(e => string.Equals(e.UserName, principal.Identity?.Name, StringComparison.OrdinalIgnoreCase));
+
+    public Dossier? FindDossier(string? id) => Dossiers.FirstOrDefault(e => e.Id == id);
+
+    /// <summary>
+    /// The parent dossiers the user may see: a Location user only its location's.
+    /// </summary>
+    public IEnumerable<Dossier> VisibleParents(User? user) =>
+        Dossiers.Where(e => e.ParentId == null && (user?.Role != "Location" || e.Location == user.Location));
+
+    /// <summary>
+    /// 12 is every dossier, 200 the late ones, any other status its own.
+    /// </summary>
+    public static IEnumerable<Dossier> WithStatus(IEnumerable<Dossier> dossiers, int status) => status switch
+    {
+        12 => dossiers,
+        200 => dossiers.Where(e => e.IsLate),
+        _ => dossiers.Where(e => e.Info.AuctionStatus == status)
+    };
+
+    /// <summary>
+    /// Newest first; PageNumber counts from 1, and a PageNumber or PageSize of 0 gives every row.
+    /// </summary>
+    public DossiersWithTotalCount Page(IEnumerable<Dossier> dossiers, GetDossiersRequestModel model)
+    {
+        var rows = dossiers.OrderByDescending(e => e.Info.CreationDate).ToList();
+        var page = model.PageNumber <= 0 || model.PageSize <= 0 ? rows : rows.Skip((model.PageNumber - 1) * model.PageSize).Take(model.PageSize);
+        return new DossiersWithTotalCount { Dossiers = page.Select(ToInfo).ToList(), TotalCount = rows.Count };
+    }
+
+    public IEnumerable<Dossier> Children(Dossier parent) => Dossiers.Where(e => e.ParentId == parent.Id);
+
+    public DossierDetail ToDetail(Dossier dossier) => new()
+    {
+        DossierInfo = dossier.Info,
+        DossierVehicle = dossier.Vehicle,
+        DefleetDataInfo = dossier.Defleet,
+        DossierRepairer = Repairers.FirstOrDefault(e => e.Id == dossier.RepairerId) ?? new Repairer(),
+        Comparison = new DossierDetail.DamageEstimateComparison { DamageEstimates = Children(dossier).Where(e => e.Estimate != null).Select(e => e.Estimate!).ToList() },
+        Attachments = Attachments.Where(e => e.DossierId == dossier.Id).ToList(),
+        AppointedRepairers = Repairers.Where(e => dossier.AppointedRepairerIds.Contains(e.Id)).ToList()
+    };
+
+    public DossierInfo ToInfo(Dossier dossier)
+    {
+        var estimates = Children(dossier).Where(e => e.Estimate?.AuctionEstimateSentDate != null).Select(e => e.Estimate!).ToList();
+        var chosen = estimates.FirstOrDefault(e => e.AuctionStatus == DossierDetail.AuctionStatus.EstimateConfirmed);
+        return new DossierInfo
+        {
+            Id = dossier.Id,
+            Number = dossier.Info.DossierNumber,
+            Status = dossier.Info.State,
+            Type = (DossierTypes)dossier.Info.DossierType,
+            VehiclePlate = dossier.Vehicle.Plate,
+            VehicleType = dossier.Vehicle.TypeDes,
+            VehicleMake = dossier.Vehicle.MakeDes,
+            VehicleModel = dossier.Vehicle.ModelDes,
+            VehicleSubType = dossier.Vehicle.SubType switch { 1 => "Car", 3 => "Van", _ => "" },
+            VehicleKm = dossier.Vehicle.Km,
+            Note = dossier.Info.Note,
+            Creator = dossier.Creator!,
+            ValidatedTotalAmount = chosen?.TotalAmount ?? 0,
+            RepairerTotalAmount = chosen?.RepairerPartsTotalAmount ?? 0,
+            PartsNetworkTotalAmount = chosen?.SupplierPartsTotalAmount ?? 0,
+            TotalLabourAmount = chosen?.LabourAmount ?? 0,
+            TotalPartsAmount = chosen?.PartsAmount ?? 0,
+            Supervisor = dossier.Supervisor!,
+            Authority = dossier.Authority!,
+            OpenedDate = dossier.Info.CreationDate,
+            ValidationDate = dossier.ValidationDate,
+            ExpectedDeliveryDate = dossier.ExpectedDeliveryDate,
+            ClosedDate = dossier.ClosedDate,
+            AuctionStatus = dossier.Info.AuctionStatus,
+            AuctionRequestedDate = dossier.Info.AuctionRequestedDate,
+            FirstEstimateArrivedDate = estimates.Min(e => e.AuctionEstimateSentDate),
+            AttachmentsCounter = Attachments.Count(e => e.DossierId == dossier.Id),
+            Location = dossier.Location!,
+            Repairer = chosen?.RepairerName ?? string.Join(", ", Repairers.Where(e => dossier.AppointedRepairerIds.Contains(e.Id)).Select(e => e.Name)),
+            OnRent = dossier.Info.IsOnRent == true,
+            ReasonForRefusal = dossier.Info.ReasonForRefusal,
+            ExtraFilterId = dossier.Info.ExtraFilterId,
+            ChildCount = Children(dossier).Count(),
+            ReceivedChildCount = estimates.Count
+        };
+    }
 
     public static Store Load(string path) =>
         JsonSerializer.Deserialize<Store>(File.ReadAllText(path), new JsonSerializerOptions(JsonSerializerDefaults.Web))!;

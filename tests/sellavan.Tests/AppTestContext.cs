@@ -1,4 +1,10 @@
 using Bunit;
+using Bunit.Rendering;
+using Microsoft.AspNetCore.Components;
+using MudBlazor;
+using sellavan.Client.AuthenticationStateProviders;
+using sellavan.Server;
+using sellavan.Shared.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -37,6 +43,54 @@ public class AppTestContext : BunitContext
         var result = await Services.GetRequiredService<sellavan.Client.Services.ILogonService>().GetToken(userName, password);
         LocalStorage["authToken"] = result.Token;
         LocalStorage["authTokenExpiry"] = result.Expiry.ToString("o");
+        await Services.GetRequiredService<TokenAuthenticationStateProvider>().GetAuthenticationStateAsync();
+    }
+
+    /// <summary>
+    /// Renders a page or component with the providers App.razor gives it (popovers, dialogs).
+    /// </summary>
+    public IRenderedComponent<TComponent> RenderWithProviders<TComponent>(params (string Name, object? Value)[] parameters) where TComponent : IComponent
+    {
+        Host = Render(builder =>
+        {
+            builder.OpenComponent<MudPopoverProvider>(0);
+            builder.CloseComponent();
+            builder.OpenComponent<MudDialogProvider>(1);
+            builder.CloseComponent();
+            builder.OpenComponent<TComponent>(2);
+            foreach (var (name, value) in parameters)
+            {
+                builder.AddAttribute(3, name, value);
+            }
+            builder.CloseComponent();
+        });
+        return Host.FindComponent<TComponent>();
+    }
+
+    /// <summary>
+    /// Markup of everything rendered, dialogs and popovers included.
+    /// </summary>
+    public string Markup() => Host!.Markup;
+
+    public void WaitForText(string text) => Host!.WaitForAssertion(() => Assert.Contains(text, Host.Markup), TimeSpan.FromSeconds(5));
+
+    public IReadOnlyList<AngleSharp.Dom.IElement> FindAllEverywhere(string selector) => Host!.FindAll(selector);
+
+    private IRenderedComponent<ContainerFragment>? Host { get; set; }
+
+    public T Get<T>() where T : notnull => Services.GetRequiredService<T>();
+
+    public string Uri => Get<NavigationManager>().Uri;
+
+    /// <summary>
+    /// The seeded dossier with that number, as the back end has it now.
+    /// </summary>
+    public Store Store => Server.Services.GetRequiredService<Store>();
+
+    public DossierDetail Dossier(int number)
+    {
+        var store = Store;
+        lock (store) return store.ToDetail(store.Dossiers.Single(e => e.Info.DossierNumber == number));
     }
 
     protected override async ValueTask DisposeAsyncCore()
