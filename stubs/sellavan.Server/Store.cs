@@ -70,6 +70,8 @@ public class Store
     public List<BadaVehicleModel> Catalogue { get; set; } = [];
     public List<OtherVehicleInfoFromCsv> OtherVehicleInfos { get; set; } = [];
     public Dictionary<string, string> TyresOnBoard { get; set; } = [];
+    public List<DossierDetail.ExtraFilter> ExtraFilters { get; set; } = [];
+    public List<DossierDetail.Attention> Attentions { get; set; } = [];
 
     public User? FindUser(System.Security.Claims.ClaimsPrincipal principal) =>
         Users.FirstOrDefault(e => string.Equals(e.UserName, principal.Identity?.Name, StringComparison.OrdinalIgnoreCase));
@@ -104,20 +106,31 @@ public class Store
 
     public IEnumerable<Dossier> Children(Dossier parent) => Dossiers.Where(e => e.ParentId == parent.Id);
 
+    public IEnumerable<DossierDetail.DamageEstimate> Estimates(Dossier parent) => Children(parent).Select(e => e.Estimate!);
+
+    /// <summary>
+    /// The approved estimate, else the only one received.
+    /// </summary>
+    public DossierDetail.DamageEstimate? ApprovedOrSingleReceived(Dossier parent)
+    {
+        var received = Estimates(parent).Where(e => e.AuctionEstimateSentDate != null).ToList();
+        return received.FirstOrDefault(e => e.AuctionStatus == DossierDetail.AuctionStatus.EstimateConfirmed) ?? (received.Count == 1 ? received[0] : null);
+    }
+
     public DossierDetail ToDetail(Dossier dossier) => new()
     {
         DossierInfo = dossier.Info,
         DossierVehicle = dossier.Vehicle,
         DefleetDataInfo = dossier.Defleet,
         DossierRepairer = Repairers.FirstOrDefault(e => e.Id == dossier.RepairerId) ?? new Repairer(),
-        Comparison = new DossierDetail.DamageEstimateComparison { DamageEstimates = Children(dossier).Where(e => e.Estimate != null).Select(e => e.Estimate!).ToList() },
+        Comparison = new DossierDetail.DamageEstimateComparison { DamageEstimates = Estimates(dossier).ToList() },
         Attachments = Attachments.Where(e => e.DossierId == dossier.Id).ToList(),
         AppointedRepairers = Repairers.Where(e => dossier.AppointedRepairerIds.Contains(e.Id)).ToList()
     };
 
     public DossierInfo ToInfo(Dossier dossier)
     {
-        var estimates = Children(dossier).Where(e => e.Estimate?.AuctionEstimateSentDate != null).Select(e => e.Estimate!).ToList();
+        var estimates = Estimates(dossier).Where(e => e.AuctionEstimateSentDate != null).ToList();
         var chosen = estimates.FirstOrDefault(e => e.AuctionStatus == DossierDetail.AuctionStatus.EstimateConfirmed);
         return new DossierInfo
         {
@@ -155,6 +168,30 @@ public class Store
             ExtraFilterId = dossier.Info.ExtraFilterId,
             ChildCount = Children(dossier).Count(),
             ReceivedChildCount = estimates.Count
+        };
+    }
+
+    /// <summary>
+    /// A message with its parent dossier's data; a message on a parent is its own parent.
+    /// </summary>
+    public AuctionMessageInfo ToMessageInfo(AuctionMessage message)
+    {
+        var dossier = FindDossier(message.DossierId);
+        var parent = FindDossier(dossier?.ParentId) ?? dossier;
+        return new AuctionMessageInfo
+        {
+            AuctionMessageId = message.Id,
+            DossierParentId = parent?.Id!,
+            DossierParentNumber = parent?.Info.DossierNumber ?? 0,
+            RepairerId = message.RepairerId,
+            Plate = parent?.Vehicle.Plate!,
+            ModelloDes = parent?.Vehicle.ModelDes!,
+            Repairer = Repairers.FirstOrDefault(e => e.Id == message.RepairerId)?.Name!,
+            Location = parent?.Location!,
+            Message = message.Message,
+            MessageDate = message.Date.ToString("dd/MM/yyyy HH:mm"),
+            Readed = message.Readed,
+            UserName = message.UserName
         };
     }
 

@@ -20,13 +20,13 @@ public class DossierDetailReliance : ComponentBase
 
 
     /// <summary>
-    /// Every crumb links to the root, and the last one, the current step, is disabled so it shows
-    /// as plain text.
+    /// The crumbs link to the root, but for the dossier's detail, and the last one, the current
+    /// step, is disabled so it shows as plain text.
     /// </summary>
-    readonly List<BreadcrumbItem> _items = new List<BreadcrumbItem>() {
+    List<BreadcrumbItem> _items => new List<BreadcrumbItem>() {
         new BreadcrumbItem("Home", href: "/", icon: null),
         new BreadcrumbItem("Ricerca", href: "/", icon: null),
-        new BreadcrumbItem("Dettaglio pratica", href: "/", icon: null),
+        new BreadcrumbItem("Dettaglio pratica", href: $"/dossierdetail/{DossierId}", icon: null),
         new BreadcrumbItem("Affidamento", href: "/", disabled: true)
     };
 
