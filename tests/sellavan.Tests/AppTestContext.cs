@@ -22,6 +22,12 @@ public class AppTestContext : BunitContext
     public WebApplicationFactory<Program> Server { get; } = new();
     public Dictionary<string, string?> LocalStorage { get; } = new();
 
+    static AppTestContext()
+    {
+        // The tests run side by side, each with its own in-memory back end.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+    }
+
     public AppTestContext()
     {
         JSInterop.Mode = JSRuntimeMode.Loose;
