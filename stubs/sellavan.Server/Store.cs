@@ -1,6 +1,7 @@
 // Stand-in back end: the in-memory store, seeded from seed.json at start; every change lives until the process ends.
 using System.Text.Json;
 using sellavan.Shared.HttpRequestModels;
+using sellavan.Shared.HttpRequestModels.Orders;
 using sellavan.Shared.Models;
 
 namespace sellavan.Server;
@@ -59,6 +60,44 @@ public class Dossier
     public void AddHistory(string action, string? userName) => History.Add($"{DateTime.Now:dd/MM/yyyy HH:mm} {action} da {userName}");
 }
 
+public class SupplierPrice
+{
+    public string PartNumber { get; set; } = "";
+    public string? Description { get; set; }
+    public decimal Price { get; set; }
+    /// <summary>Percent.</summary>
+    public decimal Discount { get; set; }
+}
+
+public class Supplier
+{
+    public int Id { get; set; }
+    public string Name { get; set; } = "";
+    public string? SupplierInfo { get; set; }
+    public List<SupplierPrice> PriceList { get; set; } = [];
+}
+
+public class PartsOrder
+{
+    public int Id { get; set; }
+    public string RepairerDossierId { get; set; } = "";
+    public int SupplierId { get; set; }
+    public string SupplierName { get; set; } = "";
+    public DateTime CreationDate { get; set; }
+    public List<CreatePartsOrderRequestModel.Part> Parts { get; set; } = [];
+    public decimal TotalAmount { get; set; }
+    public decimal RepairerTotalAmount { get; set; }
+    public decimal? TotalAmountAgreed { get; set; }
+    public DateTime? DeliveryDate { get; set; }
+    public DateTime? ClosingDate { get; set; }
+    public string? SupplierOrderBase64_pdf { get; set; }
+}
+
+/// <summary>
+/// A mail the back end would send; it stays here and leaves the machine.
+/// </summary>
+public record OutboxMail(string DossierId, string Kind, string To, DateTime Date);
+
 public class Store
 {
     public List<User> Users { get; set; } = [];
@@ -72,6 +111,9 @@ public class Store
     public Dictionary<string, string> TyresOnBoard { get; set; } = [];
     public List<DossierDetail.ExtraFilter> ExtraFilters { get; set; } = [];
     public List<DossierDetail.Attention> Attentions { get; set; } = [];
+    public List<Supplier> Suppliers { get; set; } = [];
+    public List<PartsOrder> PartsOrders { get; set; } = [];
+    public List<OutboxMail> Outbox { get; set; } = [];
 
     public User? FindUser(System.Security.Claims.ClaimsPrincipal principal) =>
         Users.FirstOrDefault(e => string.Equals(e.UserName, principal.Identity?.Name, StringComparison.OrdinalIgnoreCase));
@@ -192,6 +234,25 @@ public class Store
             MessageDate = message.Date.ToString("dd/MM/yyyy HH:mm"),
             Readed = message.Readed,
             UserName = message.UserName
+        };
+    }
+
+    public PartsOrderInfo ToOrderInfo(PartsOrder order)
+    {
+        var child = FindDossier(order.RepairerDossierId);
+        return new PartsOrderInfo
+        {
+            OrderId = order.Id,
+            DossierNumber = child?.Info.DossierNumber ?? 0,
+            CreationDate = order.CreationDate,
+            TotalAmount = order.TotalAmount,
+            TotalAmountAgreed = order.TotalAmountAgreed,
+            RepairerTotalAmount = order.RepairerTotalAmount,
+            DeliveryDate = order.DeliveryDate,
+            Supplier = order.SupplierName,
+            VehiclePalte = child?.Vehicle.Plate!,
+            VehicleModel = child?.Vehicle.ModelDes!,
+            ClosingDate = order.ClosingDate
         };
     }
 

@@ -84,6 +84,19 @@ public class AppTestContext : BunitContext
 
     private IRenderedComponent<ContainerFragment>? Host { get; set; }
 
+    /// <summary>
+    /// For what changes with no render to wait on, such as a navigation after a call.
+    /// </summary>
+    public void WaitUntil(Func<bool> condition)
+    {
+        var until = DateTime.UtcNow.AddSeconds(10);
+        while (!Renderer.Dispatcher.InvokeAsync(condition).Result)
+        {
+            Assert.True(DateTime.UtcNow < until, "The condition did not hold within 10 seconds.");
+            Thread.Sleep(20);
+        }
+    }
+
     public T Get<T>() where T : notnull => Services.GetRequiredService<T>();
 
     public string Uri => Get<NavigationManager>().Uri;

@@ -204,14 +204,15 @@ public class DossierDetailTests
         var deadline = DateTime.Today.AddDays(1).AddHours(12);
 
         var viewModel = context.Get<IWorkOrderAssignmentViewModel>();
-        // The table's own selection needs the browser; the selection it makes is set here.
-        viewModel.SelectedRepairers = viewModel.Repairers.Where(e => e.Id != 2).ToHashSet();
+        component.FindAll("tbody tr")[0].Click();
+        component.FindAll("tbody tr")[2].Click();
+        component.WaitForAssertion(() => Assert.Equal(2, viewModel.SelectedRepairers.Count));
         viewModel.AuctionDeadline = true;
         viewModel.AuctionExpirationDateTime = deadline;
         component.Find("input").Input("");
         component.FindAll("button").Single(e => e.TextContent.Contains("Affida")).Click();
 
-        component.WaitForAssertion(() => Assert.EndsWith("/dossierdetail/" + id, context.Uri));
+        context.WaitUntil(() => context.Uri.EndsWith("/dossierdetail/" + id));
         var assigned = context.Dossier(1002);
         Assert.Equal(2, assigned.DossierInfo.AuctionStatus);
         Assert.Equal(deadline, assigned.DossierInfo.AuctionExpirationDate);

@@ -45,7 +45,7 @@ public class DossierListTests
         page.WaitForAssertion(() => Assert.Single(page.FindAll("tbody tr")));
         page.Find("tbody tr td").Click();
 
-        page.WaitForAssertion(() => Assert.EndsWith("/dossierdetail/" + context.Dossier(1003).DossierInfo.Id, context.Uri));
+        context.WaitUntil(() => context.Uri.EndsWith("/dossierdetail/" + context.Dossier(1003).DossierInfo.Id));
     }
 
     [Fact]

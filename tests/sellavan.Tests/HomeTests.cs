@@ -60,7 +60,7 @@ public class HomeTests
 
         page.Find("input#uppercase").Change("ez789fg ");
         page.FindAll("button").First(e => e.TextContent.Contains("Cerca")).Click();
-        page.WaitForAssertion(() => Assert.EndsWith("/dossiers", context.Uri));
+        context.WaitUntil(() => context.Uri.EndsWith("/dossiers"));
 
         page.Find("input#uppercase").Change("ZZ000ZZ");
         page.FindAll("button").First(e => e.TextContent.Contains("Cerca")).Click();
@@ -85,7 +85,7 @@ public class HomeTests
 
         page.FindAll("input").Single(e => e.GetAttribute("placeholder") == "12345").Change("1002");
         page.FindAll("button").Last(e => e.TextContent.Contains("Cerca")).Click();
-        page.WaitForAssertion(() => Assert.EndsWith("/dossierforlocation/" + context.Dossier(1002).DossierInfo.Id, context.Uri));
+        context.WaitUntil(() => context.Uri.EndsWith("/dossierforlocation/" + context.Dossier(1002).DossierInfo.Id));
     }
 
     [Fact]
@@ -97,7 +97,7 @@ public class HomeTests
 
         page.FindAll("button").Single(e => e.TextContent.Contains("Nuova pratica")).Click();
 
-        page.WaitForAssertion(() => Assert.Contains("/dossierforlocation/", context.Uri));
+        context.WaitUntil(() => context.Uri.Contains("/dossierforlocation/"));
         var created = context.Dossier(1014);
         Assert.EndsWith(created.DossierInfo.Id, context.Uri);
         Assert.Equal(0, created.DossierInfo.AuctionStatus);

@@ -115,7 +115,7 @@ public class LocationDossierTests
 
         page.FindAll("button").Single(e => e.TextContent.Contains("Elimina pratica", StringComparison.OrdinalIgnoreCase)).Click();
         page.WaitForAssertion(() => Assert.Contains(context.Get<ISnackbar>().ShownSnackbars, e => e.Message == "Pratica eliminata correttamente."));
-        Assert.Null(context.Get<sellavan.Client.Services.IDossierService>().GetDossierDetail(1001).Result);
+        Assert.Null(await context.Get<sellavan.Client.Services.IDossierService>().GetDossierDetail(1001));
 
         var viewModel = context.Get<IDossierForLocationViewModel>();
         await viewModel.RetrieveDossierDetailAsync(context.Dossier(1002).DossierInfo.Id);

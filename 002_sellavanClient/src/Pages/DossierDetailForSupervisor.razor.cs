@@ -15,6 +15,7 @@ namespace sellavan.Client.Pages
     {
         [Inject] private IDossierDetailViewModel DossierDetailViewModel { get; set; } = null!;
         [Inject] private IDamageEstimatesComparisonViewModel ComparisonViewModel { get; set; } = null!;
+        [Inject] private IPartsOrderService PartsOrderService { get; set; } = null!;
         [Inject] private IDownloadFileService DownloadFileService { get; set; } = null!;
         [Inject] private IDialogService DialogService { get; set; } = null!;
         [Inject] private NavigationManager NavigationManager { get; set; } = null!;
@@ -33,6 +34,11 @@ namespace sellavan.Client.Pages
 
         private DossierDetail? Detail => DossierDetailViewModel.DossierDetail;
 
+        /// <summary>
+        /// The latest parts order of each repairer's dossier.
+        /// </summary>
+        private readonly Dictionary<string, PartsOrderInfo?> _orders = new();
+
         private bool ReadOnly => NavigationManager.Uri.Contains("/dossierdetailforviewer/", StringComparison.OrdinalIgnoreCase);
 
         /// <summary>
@@ -50,6 +56,10 @@ namespace sellavan.Client.Pages
         {
             await DossierDetailViewModel.RetrieveDossierDetailAsync(DossierId);
             await ComparisonViewModel.RetrieveDamageEstimatesAsync(DossierId);
+            foreach (var estimate in ComparisonViewModel.DamageEstimates ?? [])
+            {
+                _orders[estimate.DossierId] = await PartsOrderService.GetOrderByDossierId(estimate.DossierId);
+            }
         }
 
         private static string EstimateState(DossierDetail.DamageEstimate estimate) => estimate.AuctionStatus switch
@@ -130,6 +140,25 @@ namespace sellavan.Client.Pages
         {
             var file = await ComparisonViewModel.PrintDamageEstimate(estimate.DossierId);
             await DownloadFileService.DownloadFile(file.Base64String, $"Preventivo_{estimate.DossierNumber}.pdf", DownloadContentType.pdf);
+        }
+
+        private async Task OrderParts(DossierDetail.DamageEstimate estimate)
+        {
+            var parameters = new DialogParameters
+            {
+                { nameof(CreatePartsOrderDialogComponent.DossierId), estimate.DossierId },
+                { nameof(CreatePartsOrderDialogComponent.RepairerId), estimate.RepairerId }
+            };
+            await DialogService.Show<CreatePartsOrderDialogComponent>("Ordine ricambi", parameters,
+                new DialogOptions { MaxWidth = MaxWidth.ExtraLarge, FullWidth = true, CloseButton = true, CloseOnEscapeKey = true }).Result;
+            await LoadAsync();
+        }
+
+        private void ShowOrder(PartsOrderInfo order)
+        {
+            DialogService.Show<PartsOrderDetailDialogComponent>($"Ordine {order.OrderId}",
+                new DialogParameters { { nameof(PartsOrderDetailDialogComponent.OrderId), order.OrderId } },
+                new DialogOptions { MaxWidth = MaxWidth.Large, FullWidth = true, CloseOnEscapeKey = true });
         }
 
         private void ShowOtherVehicleInfo()

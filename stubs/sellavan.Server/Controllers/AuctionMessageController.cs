@@ -74,4 +74,45 @@ public class AuctionMessageController(Store store) : ControllerBase
             return message.Id.ToString();
         }
     }
+
+    /// <summary>
+    /// The messages of one thread (the managers' or the repairers'), newest first, page by page.
+    /// </summary>
+    private AuctionMessagesWithTotalRows Page(GetMessagesPagedListRequestModel model, Func<AuctionMessageInfo, bool> filter)
+    {
+        lock (store)
+        {
+            var rows = store.AuctionMessages.Where(e => (e.RepairerId == 0) == model.ManagerMessages)
+                .OrderByDescending(e => e.Date)
+                .Select(store.ToMessageInfo)
+                .Where(filter)
+                .ToList();
+            var page = model.PageNumber <= 0 || model.PageSize <= 0 ? rows : rows.Skip((model.PageNumber - 1) * model.PageSize).Take(model.PageSize);
+            return new AuctionMessagesWithTotalRows { List = page.ToList(), TotalRows = rows.Count };
+        }
+    }
+
+    [HttpPost]
+    public AuctionMessagesWithTotalRows GetMessagesPagedList(GetMessagesPagedListRequestModel model) => Page(model, _ => true);
+
+    [HttpPost]
+    public AuctionMessagesWithTotalRows GetMessagesPagedListByDossierNumber(GetMessagesPagedListByDossierNumberRequestModel model) =>
+        Page(model, e => e.DossierParentNumber == model.DossierNumber);
+
+    [HttpPost]
+    public AuctionMessagesWithTotalRows GetMessagesPagedListByPlate(GetMessagesPagedListByPlateRequestModel model) =>
+        Page(model, e => string.Equals(e.Plate, model.VehiclePlate?.Trim(), StringComparison.OrdinalIgnoreCase));
+
+    [HttpGet]
+    public string SetMessageReaded(int auctionMessageId)
+    {
+        lock (store)
+        {
+            var message = store.AuctionMessages.FirstOrDefault(e => e.Id == auctionMessageId);
+            if (message == null)
+                return "Messaggio non trovato.";
+            message.Readed = true;
+            return "";
+        }
+    }
 }
