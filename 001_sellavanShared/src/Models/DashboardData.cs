@@ -37,9 +37,9 @@ namespace sellavan.Shared.Models
 
                     foreach (var a in UsersDashboards.Where(a => usersNames.Contains(a.UserName)))
                     {
-                        // Union removes duplicates by Equals, so two identical counters from
-                        // different users collapse into one before summing.
-                        dash.Counters = dash.Counters.Union(a.Counters).ToList();
+                        // Concat keeps every user's counters: DossierCounter equality is by status
+                        // alone, so a union would drop the other users' counts before summing.
+                        dash.Counters = dash.Counters.Concat(a.Counters).ToList();
                         dash.RepairersCounters = dash.RepairersCounters.Union(a.RepairersCounters).ToList();
                         dash.SupervisorsCounters = dash.SupervisorsCounters.Union(a.SupervisorsCounters).ToList();
                     }

@@ -113,9 +113,8 @@ public class DashboardDossierTypes : ComponentBase
 
     private async Task DossierTypeSelected(int dossierType)
     {
-        // Dictionary.Add throws if the key is already present, so this depends on the type having
-        // been removed first.
-        _selectedDossierTypes.Add(DossierTypes.FirstOrDefault(e => e.Key == dossierType));
+        // The indexer leaves a type that is already selected as it is, as select-all needs.
+        _selectedDossierTypes[dossierType] = DossierTypes[dossierType];
         // Keys is a live view of the selection dictionary, so the receiver sees later changes to
         // it.
         await OnDossierTypesSelectedChanged.InvokeAsync(_selectedDossierTypes.Keys);
