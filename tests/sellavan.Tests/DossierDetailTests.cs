@@ -186,6 +186,7 @@ public class DossierDetailTests
         var thread = context.RenderWithProviders<AuctionMessageSenderReceiverComponent>(("DossierId", child), ("RepairerId", 1));
         thread.WaitForAssertion(() => Assert.Contains("Foto caricate nella pratica.", thread.Markup));
 
+        Assert.True(thread.FindAll("button").Last().HasAttribute("disabled"));
         thread.Find("textarea").Change("ok, procedete");
         thread.FindAll("button").Last().Click();
 

@@ -33,6 +33,11 @@ public class DossierListTests
         await viewModel.RetrieveDossiersAsync(2, 10);
         Assert.Equal(13, viewModel.DossiersPagedList.TotalCount);
         Assert.Equal(3, viewModel.DossiersPagedList.Count);
+
+        context.Get<IFindDossiersState>().RepairerId = 3;
+        viewModel.DossierStatus = 2;
+        await viewModel.RetrieveDossiersAsync(1, 10);
+        Assert.Equal([1013], viewModel.DossiersPagedList.Select(e => e.Number));
     }
 
     [Fact]
@@ -75,11 +80,14 @@ public class DossierListTests
     }
 
     [Fact]
-    public async Task ActionsThatNeedOneEstimateAreRefusedWithTwo()
+    public async Task ActionsFromTheListActOnTheOnlyEstimateAndAreRefusedWithTwo()
     {
         await using var context = await SupervisorAsync();
         var viewModel = context.Get<IDossiersViewModel>();
         var id = context.Dossier(1005).DossierInfo.Id;
+
+        Assert.Equal("", (await viewModel.AuthorizeDossier(context.Dossier(1007).DossierInfo.Id)).Result);
+        Assert.Equal(9, context.Dossier(1007).DossierInfo.AuctionStatus);
 
         Assert.Equal("Operazione non consentita", (await viewModel.AuthorizeDossier(id)).Result);
         Assert.Equal("Operazione non consentita", (await viewModel.UnlockDossier(id, "foto")).Result);

@@ -42,6 +42,11 @@ public class MessagesAndOrdersTests
         Search(page, "12345", "1003");
         page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("tbody tr").Count));
 
+        var viewModel = context.Get<IAuctionMessagesViewModel>();
+        viewModel.SearchBy = AuctionMessagesSearchBy.none;
+        await viewModel.RetrieveMessagesAsync(2, 2);
+        Assert.Equal((3, 1), (viewModel.AuctionMessagesPagedList.TotalCount, viewModel.AuctionMessagesPagedList.Count));
+
         var manager = context.RenderWithProviders<AuctionMessages>(("ManagerMessages", true));
         manager.WaitForAssertion(() => Assert.Contains("Verificare la franchigia", manager.Markup));
         Assert.Single(manager.FindAll("tbody tr"));
@@ -109,6 +114,8 @@ public class MessagesAndOrdersTests
         Assert.Equal(9, context.Dossier(1005).DossierInfo.AuctionStatus);
         Assert.Equal(2, context.Store.Outbox.Count(e => e.DossierId == order.RepairerDossierId));
         page.WaitForAssertion(() => Assert.Contains("Ordine 4 - Ricambi Italia", page.Markup));
+        var orders = context.RenderWithProviders<PartsOrders>();
+        orders.WaitForAssertion(() => Assert.Contains("10051", orders.Find("tbody").TextContent));
     }
 
     [Fact]
