@@ -46,6 +46,9 @@ public class DossierDetailTests
         Assert.Equal(2, page.FindAll("button").Count(e => e.TextContent.Trim() == "Autorizza"));
         Assert.Single(page.FindComponents<InputFile>());
         Assert.Equal(3, page.FindComponents<AuctionMessageSenderReceiverComponent>().Count);
+
+        var waiting = OpenDetail(context, "dossierdetail", context.Dossier(1003).DossierInfo.Id);
+        Assert.Equal(2, waiting.FindAll("button").Count(e => e.TextContent.Trim() == "Autorizza" && e.HasAttribute("disabled")));
     }
 
     [Fact]
