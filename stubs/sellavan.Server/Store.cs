@@ -137,18 +137,65 @@ public class Store
     };
 
     /// <summary>
-    /// Newest first; PageNumber counts from 1, and a PageNumber or PageSize of 0 gives every row.
+    /// The home page's counters, in display order; 12 is every dossier.
+    /// </summary>
+    public static readonly (int Status, string Label)[] CounterStatuses =
+    [
+        (1, "Da inviare"), (2, "Attesa"), (3, "Comparazione"), (13, "Prev. ricevuti"), (9, "Prev. validati"),
+        (10, "In Authority"), (11, "Validate In"), (14, "Negate In"), (8, "Rientrate"), (7, "OL Rigettato"),
+        (20, "Autoapprovazione"), (200, "In ritardo"), (12, "Tutte")
+    ];
+
+    /// <summary>
+    /// One page of the rows: PageNumber counts from 1, and a PageNumber or PageSize of 0 gives every row.
+    /// </summary>
+    public static IEnumerable<T> PageOf<T>(IReadOnlyList<T> rows, int pageNumber, int pageSize) =>
+        pageNumber <= 0 || pageSize <= 0 ? rows : rows.Skip((pageNumber - 1) * pageSize).Take(pageSize);
+
+    /// <summary>
+    /// Newest first, one page.
     /// </summary>
     public DossiersWithTotalCount Page(IEnumerable<Dossier> dossiers, GetDossiersRequestModel model)
     {
         var rows = dossiers.OrderByDescending(e => e.Info.CreationDate).ToList();
-        var page = model.PageNumber <= 0 || model.PageSize <= 0 ? rows : rows.Skip((model.PageNumber - 1) * model.PageSize).Take(model.PageSize);
-        return new DossiersWithTotalCount { Dossiers = page.Select(ToInfo).ToList(), TotalCount = rows.Count };
+        return new DossiersWithTotalCount { Dossiers = PageOf(rows, model.PageNumber, model.PageSize).Select(ToInfo).ToList(), TotalCount = rows.Count };
     }
 
     public IEnumerable<Dossier> Children(Dossier parent) => Dossiers.Where(e => e.ParentId == parent.Id);
 
     public IEnumerable<DossierDetail.DamageEstimate> Estimates(Dossier parent) => Children(parent).Select(e => e.Estimate!);
+
+    /// <summary>
+    /// A repairer's dossier with its parent, when the repairer has sent its estimate.
+    /// </summary>
+    public (Dossier Child, Dossier Parent)? ReceivedEstimate(string? dossierId)
+    {
+        var child = FindDossier(dossierId);
+        var parent = FindDossier(child?.ParentId);
+        return child?.Estimate?.AuctionEstimateSentDate == null || parent == null ? null : (child, parent);
+    }
+
+    /// <summary>
+    /// Approves one repairer's estimate and turns the others down.
+    /// </summary>
+    public void Choose(Dossier child, Dossier parent)
+    {
+        foreach (var other in Children(parent))
+        {
+            other.Estimate!.AuctionStatus = other == child ? DossierDetail.AuctionStatus.EstimateConfirmed : DossierDetail.AuctionStatus.EstimateRejected;
+            other.Info.AuctionStatus = (int)other.Estimate.AuctionStatus;
+        }
+    }
+
+    /// <summary>
+    /// Validates the dossier with the chosen estimate.
+    /// </summary>
+    public void Authorize(Dossier child, Dossier parent)
+    {
+        Choose(child, parent);
+        parent.Info.AuctionStatus = 9;
+        parent.Info.OL_AcceptedDate = parent.ValidationDate = DateTime.Now;
+    }
 
     /// <summary>
     /// The approved estimate, else the only one received.

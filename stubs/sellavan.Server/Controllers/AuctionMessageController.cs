@@ -87,8 +87,7 @@ public class AuctionMessageController(Store store) : ControllerBase
                 .Select(store.ToMessageInfo)
                 .Where(filter)
                 .ToList();
-            var page = model.PageNumber <= 0 || model.PageSize <= 0 ? rows : rows.Skip((model.PageNumber - 1) * model.PageSize).Take(model.PageSize);
-            return new AuctionMessagesWithTotalRows { List = page.ToList(), TotalRows = rows.Count };
+            return new AuctionMessagesWithTotalRows { List = Store.PageOf(rows, model.PageNumber, model.PageSize).ToList(), TotalRows = rows.Count };
         }
     }
 

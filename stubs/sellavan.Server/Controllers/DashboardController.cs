@@ -9,12 +9,6 @@ namespace sellavan.Server.Controllers;
 [Route("api/[controller]/[action]")]
 public class DashboardController(Store store) : ControllerBase
 {
-    private static readonly (int Status, string Label)[] Statuses =
-    [
-        (1, "Da inviare"), (2, "Attesa"), (3, "Comparazione"), (13, "Prev. ricevuti"), (9, "Prev. validati"), (10, "In Authority"),
-        (11, "Validate In"), (14, "Negate In"), (8, "Rientrate"), (7, "OL Rigettato"), (20, "Autoapprovazione"), (200, "In ritardo")
-    ];
-
     /// <summary>
     /// The data is computed when it is asked for, so it is always ready.
     /// </summary>
@@ -40,7 +34,7 @@ public class DashboardController(Store store) : ControllerBase
                 var validated = dossiers.Select(e => (Dossier: e, Estimate: store.ApprovedOrSingleReceived(e)))
                     .Where(e => e.Dossier.ValidationDate != null && e.Estimate?.AuctionStatus == DossierDetail.AuctionStatus.EstimateConfirmed).ToList();
                 var dashboard = new UserDashboard { UserName = supervisor.UserName };
-                foreach (var (status, label) in Statuses)
+                foreach (var (status, label) in Store.CounterStatuses.Where(e => e.Status != 12))
                 {
                     var count = Store.WithStatus(dossiers, status).Count();
                     if (count > 0)

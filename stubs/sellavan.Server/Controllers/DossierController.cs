@@ -10,23 +10,13 @@ namespace sellavan.Server.Controllers;
 [Route("api/[controller]/[action]")]
 public class DossierController(Store store) : ControllerBase
 {
-    /// <summary>
-    /// The home page's counters, in display order.
-    /// </summary>
-    private static readonly (int Status, string Label)[] CounterStatuses =
-    [
-        (1, "Da inviare"), (2, "Attesa"), (3, "Comparazione"), (13, "Prev. ricevuti"), (9, "Prev. validati"),
-        (10, "In Authority"), (11, "Validate In"), (14, "Negate In"), (8, "Rientrate"), (7, "OL Rigettato"),
-        (20, "Autoapprovazione"), (200, "In ritardo"), (12, "Tutte")
-    ];
-
     private static StringJsonResult Success() => new() { Result = "" };
     private static StringJsonResult Failure(string message) => new() { Result = message, ErrorLevel = 2 };
 
     private User? CurrentUser => store.FindUser(User);
 
     private static IEnumerable<DossierCounter> Counters(IEnumerable<Dossier> dossiers) =>
-        CounterStatuses.Select(e => new DossierCounter { Status = e.Status, StatusLabel = e.Label, DossierCount = Store.WithStatus(dossiers, e.Status).Count() });
+        Store.CounterStatuses.Select(e => new DossierCounter { Status = e.Status, StatusLabel = e.Label, DossierCount = Store.WithStatus(dossiers, e.Status).Count() });
 
     [HttpGet]
     public IEnumerable<DossierCounter> GetDossiersCounters()
@@ -353,38 +343,14 @@ public class DossierController(Store store) : ControllerBase
         }
     }
 
-    /// <summary>
-    /// A repairer's dossier with its parent, when the repairer has sent its estimate.
-    /// </summary>
-    private (Dossier Child, Dossier Parent)? ReceivedEstimate(string dossierId)
-    {
-        var child = store.FindDossier(dossierId);
-        var parent = store.FindDossier(child?.ParentId);
-        return child?.Estimate?.AuctionEstimateSentDate == null || parent == null ? null : (child, parent);
-    }
-
-    /// <summary>
-    /// Approves one repairer's estimate and turns the others down.
-    /// </summary>
-    private void Choose(Dossier child, Dossier parent)
-    {
-        foreach (var other in store.Children(parent))
-        {
-            other.Estimate!.AuctionStatus = other == child ? DossierDetail.AuctionStatus.EstimateConfirmed : DossierDetail.AuctionStatus.EstimateRejected;
-            other.Info.AuctionStatus = (int)other.Estimate.AuctionStatus;
-        }
-    }
-
     [HttpGet]
     public StringJsonResult AuthorizeDamageEstimate(string dossierId)
     {
         lock (store)
         {
-            if (ReceivedEstimate(dossierId) is not var (child, parent))
+            if (store.ReceivedEstimate(dossierId) is not var (child, parent))
                 return Failure("Il preventivo non è stato ricevuto.");
-            Choose(child, parent);
-            parent.Info.AuctionStatus = 9;
-            parent.Info.OL_AcceptedDate = parent.ValidationDate = DateTime.Now;
+            store.Authorize(child, parent);
             parent.AddHistory($"preventivo di {child.Estimate!.RepairerName} autorizzato", CurrentUser?.UserName);
             return Success();
         }
@@ -395,9 +361,9 @@ public class DossierController(Store store) : ControllerBase
     {
         lock (store)
         {
-            if (ReceivedEstimate(dossierId) is not var (child, parent))
+            if (store.ReceivedEstimate(dossierId) is not var (child, parent))
                 return Failure("Il preventivo non è stato ricevuto.");
-            Choose(child, parent);
+            store.Choose(child, parent);
             parent.Info.AuctionStatus = 10;
             parent.Info.OL_SendToAuthorityDate = DateTime.Now;
             parent.Authority = "Authority";
@@ -445,7 +411,7 @@ public class DossierController(Store store) : ControllerBase
     {
         lock (store)
         {
-            if (ReceivedEstimate(dossierId) is not var (child, parent))
+            if (store.ReceivedEstimate(dossierId) is not var (child, parent))
                 return Failure("Il preventivo non è stato ricevuto.");
             child.Estimate!.AuctionEstimateSentDate = child.Info.AuctionEstimateSentDate = null;
             child.Estimate.AuctionStatus = DossierDetail.AuctionStatus.AuctionRequested;

@@ -20,18 +20,10 @@ public class OrderController(Store store) : ControllerBase
     {
         lock (store)
         {
-            var child = store.FindDossier(dossierId);
-            var parent = store.FindDossier(child?.ParentId);
-            if (child?.Estimate?.AuctionEstimateSentDate == null || parent == null)
+            if (store.ReceivedEstimate(dossierId) is not var (child, parent))
                 return Failure("Il preventivo non è stato ricevuto.");
-            foreach (var other in store.Children(parent))
-            {
-                other.Estimate!.AuctionStatus = other == child ? DossierDetail.AuctionStatus.EstimateConfirmed : DossierDetail.AuctionStatus.EstimateRejected;
-                other.Info.AuctionStatus = (int)other.Estimate.AuctionStatus;
-            }
-            parent.Info.AuctionStatus = 9;
-            parent.Info.OL_AcceptedDate = parent.ValidationDate = DateTime.Now;
-            child.Estimate.ProcessedThrough = "Rete ricambi";
+            store.Authorize(child, parent);
+            child.Estimate!.ProcessedThrough = "Rete ricambi";
             parent.AddHistory($"preventivo di {child.Estimate.RepairerName} autorizzato con ordine ricambi", User.Identity?.Name);
             return Success();
         }
@@ -151,8 +143,7 @@ public class OrderController(Store store) : ControllerBase
     private PartsOrdersWithTotalRows Page(IEnumerable<PartsOrder> orders, GetPartsOrdersRequestModel model)
     {
         var rows = orders.ToList();
-        var page = model.PageNumber <= 0 || model.PageSize <= 0 ? rows : rows.Skip((model.PageNumber - 1) * model.PageSize).Take(model.PageSize);
-        return new PartsOrdersWithTotalRows { List = page.Select(store.ToOrderInfo).ToList(), TotalRows = rows.Count };
+        return new PartsOrdersWithTotalRows { List = Store.PageOf(rows, model.PageNumber, model.PageSize).Select(store.ToOrderInfo).ToList(), TotalRows = rows.Count };
     }
 
     [HttpPost]
