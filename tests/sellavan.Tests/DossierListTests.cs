@@ -41,6 +41,22 @@ public class DossierListTests
     }
 
     [Fact]
+    public async Task TheChosenPageSizeStaysWhenThePageRendersAgain()
+    {
+        await using var context = await SupervisorAsync();
+        var page = context.RenderWithProviders<Dossiers>(("StatusLabel", "Tutte"), ("Status", 12));
+        page.WaitForAssertion(() => Assert.Equal(10, page.FindAll("tbody tr").Count));
+
+        var table = page.FindComponent<MudBlazor.MudTable<sellavan.Shared.Models.DossierInfo>>().Instance;
+        await page.InvokeAsync(() => table.SetRowsPerPage(20));
+        page.WaitForAssertion(() => Assert.Equal(13, page.FindAll("tbody tr").Count));
+        page.FindAll("button").Single(e => e.TextContent.Contains("Excel")).Click();
+        context.WaitUntil(() => context.JSInterop.Invocations.Any(e => e.Identifier == "downloadFromBase64"));
+
+        Assert.Equal(20, table.RowsPerPage);
+    }
+
+    [Fact]
     public async Task ThePlateSearchListsTheDossiersOfThePlateAndARowOpensItsDetail()
     {
         await using var context = await SupervisorAsync();

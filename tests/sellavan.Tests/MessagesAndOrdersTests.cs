@@ -53,6 +53,27 @@ public class MessagesAndOrdersTests
     }
 
     [Fact]
+    public async Task TheChosenPageSizeStaysAfterASearchOrAFilter()
+    {
+        await using var context = await SupervisorAsync();
+        var messages = context.RenderWithProviders<AuctionMessages>(("ManagerMessages", false));
+        messages.WaitForAssertion(() => Assert.Equal(3, messages.FindAll("tbody tr").Count));
+        var messageTable = messages.FindComponent<MudTable<sellavan.Shared.Models.AuctionMessageInfo>>().Instance;
+        await messages.InvokeAsync(() => messageTable.SetRowsPerPage(20));
+        Search(messages, "AA000BB", "dk234hj");
+        messages.WaitForAssertion(() => Assert.Single(messages.FindAll("tbody tr")));
+        Assert.Equal(20, messageTable.RowsPerPage);
+
+        var orders = context.RenderWithProviders<PartsOrders>();
+        orders.WaitForAssertion(() => Assert.Equal(2, orders.FindAll("tbody tr").Count));
+        var orderTable = orders.FindComponent<MudTable<sellavan.Shared.Models.PartsOrderInfo>>().Instance;
+        await orders.InvokeAsync(() => orderTable.SetRowsPerPage(20));
+        orders.Find(".mud-switch input").Change(true);
+        orders.WaitForAssertion(() => Assert.Equal(3, orders.FindAll("tbody tr").Count));
+        Assert.Equal(20, orderTable.RowsPerPage);
+    }
+
+    [Fact]
     public async Task ADossierNumberThatIsNotANumberFindsNothing()
     {
         await using var context = await SupervisorAsync();

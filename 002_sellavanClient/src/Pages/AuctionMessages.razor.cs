@@ -23,7 +23,7 @@ namespace sellavan.Client.Pages
         /// Keep this among the values in _pageSizeOption so the pager shows the starting size as a
         /// choice.
         /// </summary>
-        private readonly int _pageSize = 10;
+        private int _pageSize = 10;
         private readonly int[] _pageSizeOption = new int[] { 10, 20, 30 };
 
         private MudTable<AuctionMessageInfo> _table;

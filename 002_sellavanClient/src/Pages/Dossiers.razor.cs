@@ -35,7 +35,7 @@ namespace sellavan.Client.Pages
             new BreadcrumbItem("Pratiche", href: null, disabled: true)
         };
 
-        private readonly int _pageSize = 10;
+        private int _pageSize = 10;
         private readonly int[] _pageSizeOption = new int[] { 10, 20, 30 };
         private MudTable<DossierInfo> _table = null!;
 

@@ -26,7 +26,7 @@ namespace sellavan.Client.Pages
 
         private string? _dossierNumber;
 
-        private readonly int _pageSize = 10;
+        private int _pageSize = 10;
 
         private MudDatePicker _pickerDateFrom = null!;
         private MudDatePicker _pickerDateTo = null!;
