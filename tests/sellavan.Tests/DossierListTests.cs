@@ -57,6 +57,17 @@ public class DossierListTests
     }
 
     [Fact]
+    public async Task ACounterListsItsStatusWhateverPlateWasSearchedBefore()
+    {
+        await using var context = await SupervisorAsync();
+        context.Get<IFindDossiersState>().Plate = "ZZ999ZZ";
+
+        var page = context.RenderWithProviders<Dossiers>(("StatusLabel", "Prev.+ricevuti"), ("Status", 13));
+
+        page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("tbody tr")));
+    }
+
+    [Fact]
     public async Task ThePlateSearchListsTheDossiersOfThePlateAndARowOpensItsDetail()
     {
         await using var context = await SupervisorAsync();

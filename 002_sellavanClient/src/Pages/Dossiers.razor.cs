@@ -44,6 +44,13 @@ namespace sellavan.Client.Pages
         protected override async Task OnParametersSetAsync()
         {
             DossiersViewModel.DossierStatus = Status;
+            if (StatusLabel != null)
+            {
+                // A counter lists its status, and the repairer picked on the home page; a plate or
+                // number typed before does not apply.
+                FindDossiersState.Plate = "";
+                FindDossiersState.DossierNumber = "";
+            }
             if (_table != null)
             {
                 await _table.ReloadServerData();
