@@ -52,12 +52,13 @@ public class DossierDetailTests
     }
 
     [Fact]
-    public async Task TheViewerSeesTheSameDetailWithNoActions()
+    public async Task TheViewerSeesTheSameDetailWithNoActionsWhateverRouteOpensIt()
     {
         var (context, id) = await SupervisorAsync(1005, "visore", "visore123");
         await using var _ = context;
 
-        var page = OpenDetail(context, "dossierdetailforviewer", id);
+        // The message list opens the supervisor's route for every role.
+        var page = OpenDetail(context, "dossierdetail", id);
 
         Assert.Contains("Officina Bianchi - N. 10052", page.Markup);
         Assert.DoesNotContain(page.FindAll("button"), e => e.TextContent.Trim() is "Autorizza" or "Salva" or "Rifiuta" or "Affida");

@@ -1,3 +1,4 @@
+using sellavan.Client.AuthenticationStateProviders;
 using sellavan.Client.Components;
 using sellavan.Client.Services;
 using sellavan.Client.ViewModels;
@@ -9,7 +10,7 @@ namespace sellavan.Client.Pages
 {
     /// <summary>
     /// A dossier as the supervisor handles it: its data, the repairers' estimates and their
-    /// messages. On the viewer's route the same page only shows.
+    /// messages. For a supervisor viewer, whatever route reached it, the same page only shows.
     /// </summary>
     public partial class DossierDetailForSupervisor : ComponentBase
     {
@@ -20,6 +21,7 @@ namespace sellavan.Client.Pages
         [Inject] private IDialogService DialogService { get; set; } = null!;
         [Inject] private NavigationManager NavigationManager { get; set; } = null!;
         [Inject] private ISnackbar Snackbar { get; set; } = null!;
+        [Inject] private TokenAuthenticationStateProvider TokenAuthenticationStateProvider { get; set; } = null!;
 
         [Parameter] public string DossierId { get; set; } = null!;
 
@@ -39,7 +41,7 @@ namespace sellavan.Client.Pages
         /// </summary>
         private readonly Dictionary<string, PartsOrderInfo?> _orders = new();
 
-        private bool ReadOnly => NavigationManager.Uri.Contains("/dossierdetailforviewer/", StringComparison.OrdinalIgnoreCase);
+        private bool ReadOnly => TokenAuthenticationStateProvider.IsSupervisorViewer() || NavigationManager.Uri.Contains("/dossierdetailforviewer/", StringComparison.OrdinalIgnoreCase);
 
         /// <summary>
         /// IsOnRent as the select shows it: 0 not set, 1 OnRent, 2 IDLE.
