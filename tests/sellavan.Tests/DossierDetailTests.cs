@@ -191,7 +191,7 @@ public class DossierDetailTests
         thread.WaitForAssertion(() => Assert.Contains("Foto caricate nella pratica.", thread.Markup));
 
         Assert.True(thread.FindAll("button").Last().HasAttribute("disabled"));
-        thread.Find("textarea").Change("ok, procedete");
+        thread.Find("textarea").Input("ok, procedete");
         thread.FindAll("button").Last().Click();
 
         thread.WaitForAssertion(() => Assert.Contains(">ok, procedete</td>", thread.Markup));

@@ -127,6 +127,8 @@ public class AuctionMessageSenderReceiverComponent : ComponentBase, IDisposable
             itemBuilder.AddAttribute(8, "Required", true);
             itemBuilder.AddAttribute(9, "Margin", Margin.Dense);
             itemBuilder.AddAttribute(10, "Value", this.AuctionMessageSenderReceiverViewModel.Message);
+            // Immediate: the text reaches Message as it is typed, so Invia takes it on its first click.
+            itemBuilder.AddAttribute(10, "Immediate", true);
             itemBuilder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create<string>(this, value =>
             {
                 this.AuctionMessageSenderReceiverViewModel.Message = value;
