@@ -1,5 +1,6 @@
 using Bunit;
 using MiniExcelLibs;
+using sellavan.Client.Components;
 using sellavan.Client.Pages;
 using sellavan.Client.Services;
 using sellavan.Client.ViewModels;
@@ -115,6 +116,26 @@ public class StatisticsAndDashboardTests
         Assert.Equal(1, both.GetTopVendors([9]).First().Counter);
         Assert.Single(both.GetSupervisorsCountersGroupedByDossierType([3]));
         Assert.Equal(6, both.GetSupervisorsCountersGroupedByDossierType([1, 2, 7, 8, 3, 10]).Sum(e => e.DossiersTotal));
+    }
+
+    [Fact]
+    public async Task AfterTheSelectAllSwitchesTheBoxesShowTheSelection()
+    {
+        await using var context = await SupervisorAsync();
+        var page = context.RenderWithProviders<Dashboard>();
+        page.WaitForAssertion(() => Assert.Contains("Attesa (2)", page.Markup));
+        var supervisors = page.FindComponent<DashboardSupervisors>();
+        var types = page.FindComponent<DashboardDossierTypes>();
+
+        supervisors.Find(".mud-switch input").Change(false);
+        types.Find(".mud-switch input").Change(false);
+        types.Find(".mud-switch input").Change(true);
+
+        page.WaitForAssertion(() => Assert.DoesNotContain("Attesa (", page.Markup));
+        Assert.All(supervisors.FindAll(".mud-checkbox input"), e => Assert.False(e.HasAttribute("checked")));
+        Assert.All(types.FindAll(".mud-checkbox input"), e => Assert.True(e.HasAttribute("checked")));
+        supervisors.FindAll(".mud-checkbox input")[0].Change(true);
+        page.WaitForAssertion(() => Assert.Contains("Attesa (1)", page.Markup));
     }
 
     [Fact]

@@ -42,10 +42,11 @@ public class DashboardDossierType : ComponentBase
         }
         // Every set fires the matching callback without awaiting it. This includes sets from code
         // such as select-all and sets that leave the value unchanged, so the parent hears about
-        // each one.
+        // each one. The box renders again, so it shows a value that select-all set.
         set
         {
             _Checked = value;
+            StateHasChanged();
             if (_Checked)
                 OnDossierTypeSelected.InvokeAsync(DossierType);
             else

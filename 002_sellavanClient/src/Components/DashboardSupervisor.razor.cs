@@ -39,8 +39,10 @@ public class DashboardSupervisor : ComponentBase
         set
         {
             // Every set fires the matching callback without awaiting it, including sets from
-            // select-all and sets that leave the value unchanged.
+            // select-all and sets that leave the value unchanged. The box renders again, so it
+            // shows a value that select-all set.
             _Checked = value;
+            StateHasChanged();
             if (_Checked)
                 OnSupervisorSelected.InvokeAsync(Supervisor);
             else
