@@ -218,6 +218,7 @@ public class DossierController(Store store) : ControllerBase
 
     /// <summary>
     /// A CSV of "dossier number;PO number" lines (a comma also separates); a header line is skipped.
+    /// A file with no such line is an error.
     /// </summary>
     [HttpPost]
     public StringJsonResult UploadPO(UploadPO_Model model)
@@ -232,6 +233,7 @@ public class DossierController(Store store) : ControllerBase
             return Failure("Il file non è leggibile.");
         }
         var unknown = new List<string>();
+        var read = 0;
         lock (store)
         {
             foreach (var line in text.Split('\n').Select(e => e.Trim()).Where(e => e.Length > 0))
@@ -241,6 +243,7 @@ public class DossierController(Store store) : ControllerBase
                 {
                     continue;
                 }
+                read++;
                 var dossier = store.Dossiers.FirstOrDefault(e => e.Info.DossierNumber == number);
                 if (dossier == null)
                 {
@@ -250,6 +253,8 @@ public class DossierController(Store store) : ControllerBase
                 dossier.Info.PO_Number = fields[1].Trim();
             }
         }
+        if (read == 0)
+            return Failure("Il file non contiene righe numero pratica;PO.");
         return unknown.Count == 0 ? Success() : Failure("Pratiche non trovate: " + string.Join(", ", unknown));
     }
 
