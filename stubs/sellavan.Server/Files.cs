@@ -85,11 +85,13 @@ public static class Files
     }
 
     /// <summary>
-    /// A date as the browser's culture writes it (it-IT, en-US) or an invariant one.
+    /// A date as the browser's culture writes it: in the request's languages first, then it-IT,
+    /// en-US or an invariant one.
     /// </summary>
-    public static DateTime? ParseDate(string? text)
+    public static DateTime? ParseDate(string? text, IEnumerable<string> languages)
     {
-        foreach (var culture in new[] { Italian, CultureInfo.GetCultureInfo("en-US"), CultureInfo.InvariantCulture })
+        var requested = languages.Select(e => CultureInfo.GetCultures(CultureTypes.AllCultures).FirstOrDefault(c => string.Equals(c.Name, e, StringComparison.OrdinalIgnoreCase)));
+        foreach (var culture in requested.OfType<CultureInfo>().Concat([Italian, CultureInfo.GetCultureInfo("en-US"), CultureInfo.InvariantCulture]))
         {
             if (DateTime.TryParse(text, culture, DateTimeStyles.None, out var date))
                 return date;

@@ -466,7 +466,8 @@ public class DossierController(Store store) : ControllerBase
             var dossier = store.FindDossier(dossierId);
             if (dossier == null)
                 return "Pratica non trovata.";
-            dossier.ClosedDate = Files.ParseDate(pickupDate) ?? DateTime.Now;
+            var languages = Request.GetTypedHeaders().AcceptLanguage.OrderByDescending(e => e.Quality ?? 1).Select(e => e.Value.Value!);
+            dossier.ClosedDate = Files.ParseDate(pickupDate, languages) ?? DateTime.Now;
             dossier.Info.AuctionStatus = 8;
             dossier.AddHistory("auto pronta per il ritiro", CurrentUser?.UserName);
             return "";
