@@ -49,6 +49,10 @@ public class DossierDetailTests
 
         var waiting = OpenDetail(context, "dossierdetail", context.Dossier(1003).DossierInfo.Id);
         Assert.Equal(2, waiting.FindAll("button").Count(e => e.TextContent.Trim() == "Autorizza" && e.HasAttribute("disabled")));
+
+        // A repairer's own dossier carries its estimate's status, here 4 (sent).
+        var sent = OpenDetail(context, "dossierdetail", ChildOf(context, 1004, 1));
+        Assert.Contains("background-color:#00FFFF", sent.Markup);
     }
 
     [Fact]

@@ -18,6 +18,8 @@ namespace sellavan.Shared.Models
                 { 1, "#FFFACD" },
                 { 2, "#E0FFFF" },
                 { 3, "#D3D3D3" },
+                { 4, "#00FFFF" },
+                { 5, "#696969" },
                 { 6, "#696969" },
                 { 7, "#696969" },
                 { 8, "#1E90FF" },
@@ -28,6 +30,7 @@ namespace sellavan.Shared.Models
                 { 13, "#00FFFF" },
                 { 14, "#FF0000" },
                 { 20, "#FFC0CB" },
+                { 110, "#228B22" },
                 { 200, "#FF8000" },
                  { 201, "#7B03FC" },
                   { 202, "#7F5D7A" },
@@ -59,6 +62,11 @@ namespace sellavan.Shared.Models
                 return false;
 
             return d.Status == this.Status;
+        }
+
+        public override int GetHashCode()
+        {
+            return Status.GetHashCode();
         }
     }
 }

@@ -21,6 +21,11 @@ public class PartsOrderSupplier
         return other.Id == Id;
     }
 
+    public override int GetHashCode()
+    {
+        return Id.GetHashCode();
+    }
+
     public override string ToString()
     {
         return Name;
