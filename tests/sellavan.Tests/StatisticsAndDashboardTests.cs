@@ -80,7 +80,7 @@ public class StatisticsAndDashboardTests
         await using var context = await SupervisorAsync();
         var viewModel = Period(context);
 
-        var file = await viewModel.GetStatisticByExtraFilter(1, null, null, true);
+        var file = await viewModel.GetStatisticByExtraFilter(1, viewModel.DateFrom, viewModel.DateTo, true);
 
         Assert.Equal([1005, 1006], Numbers(file));
         using var stream = new MemoryStream(Convert.FromBase64String(file.Base64String));
@@ -93,9 +93,9 @@ public class StatisticsAndDashboardTests
         await using var context = await SupervisorAsync();
         var viewModel = Period(context);
 
-        Assert.Equal(new[] { 1008, 1010 }, Numbers(await viewModel.GetInvoiceReport(null, null)));
+        Assert.Equal(new[] { 1008, 1010 }, Numbers(await viewModel.GetInvoiceReport(viewModel.DateFrom, viewModel.DateTo)));
         viewModel.DateFrom = new DateTime(2026, 12, 1);
-        Assert.Equal(new[] { 1008 }, Numbers(await viewModel.GetInvoiceReport(null, null)));
+        Assert.Equal(new[] { 1008 }, Numbers(await viewModel.GetInvoiceReport(viewModel.DateFrom, viewModel.DateTo)));
     }
 
     [Fact]
@@ -104,6 +104,12 @@ public class StatisticsAndDashboardTests
         await using var context = await SupervisorAsync();
         var page = context.RenderWithProviders<Dashboard>();
         page.WaitForAssertion(() => Assert.Contains("Attesa (2)", page.Markup));
+
+        // A status chip takes its dossiers out of the repairers' chart.
+        double Vendors() => page.FindComponents<MudBlazor.MudChart>()[0].Instance.ChartSeries[0].Data.Sum();
+        var all = Vendors();
+        page.FindAll(".mud-chip").First(e => e.TextContent.StartsWith("Prev. validati")).Click();
+        page.WaitForAssertion(() => Assert.True(Vendors() < all));
 
         // The first box is the first supervisor's.
         page.FindAll(".mud-checkbox input")[0].Change(false);

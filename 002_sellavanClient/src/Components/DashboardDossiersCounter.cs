@@ -4,7 +4,8 @@ using Microsoft.AspNetCore.Components;
 namespace sellavan.Client.Components
 {
     /// <summary>
-    /// Chip showing one status label with its file count, coloured by the status colour.
+    /// Chip showing one status label with its file count, coloured by the status colour; a click
+    /// selects or unselects it.
     /// </summary>
     public class DashboardDossiersCounter : ComponentBase
     {
@@ -18,6 +19,8 @@ namespace sellavan.Client.Components
                 __builder2.AddContent(5, CounterInfo.DossierCount);
                 __builder2.AddContent(6, ")");
             }));
+            __builder.AddAttribute(7, "Icon", Checked ? MudBlazor.Icons.Material.Filled.CheckCircle : MudBlazor.Icons.Material.Outlined.Circle);
+            __builder.AddAttribute(8, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => Checked = !Checked));
             __builder.CloseComponent();
         }
         

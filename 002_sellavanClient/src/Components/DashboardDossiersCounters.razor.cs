@@ -99,10 +99,10 @@ public class DashboardDossiersCounters : ComponentBase
     protected override async Task OnParametersSetAsync()
     {
         await Task.Delay(0);
-        if (_selectedCounters == null)
+        if (_selectedCounters == null && Counters != null)
         {
             // Only counters with Status above zero start selected. For example, statuses 0, 2 and
-            // 5 seed the list with 2 and 5. Counters must be non-null by this point.
+            // 5 seed the list with 2 and 5. While Counters is null the seeding waits for it.
             _selectedCounters = Counters.Where(x => x.Status > 0).Select(y => y.Status).ToList();
         }
     }

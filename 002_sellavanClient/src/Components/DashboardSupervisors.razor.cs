@@ -83,11 +83,11 @@ public class DashboardSupervisors : ComponentBase
     protected override async Task OnParametersSetAsync()
     {
         await Task.Delay(0);
-        if (_selectedSupervisors == null)
+        if (_selectedSupervisors == null && Supervisors != null)
         {
             // Copies the names into a new list, so removing from the selection never alters the
-            // Supervisors parameter. This runs only once, and Supervisors must be non-null when it
-            // does.
+            // Supervisors parameter. This runs only once, on the first set where Supervisors is
+            // non-null.
             _selectedSupervisors = Supervisors.Select(e => e).ToList();
         }
     }
