@@ -60,6 +60,8 @@ public class LocationDossierTests
         context.WaitForText("Volkswagen Golf");
         context.FindAllEverywhere(".mud-list-item").First(e => e.TextContent.Contains("Volkswagen Golf")).Click();
         context.WaitForText("Berlina 5p 1.6 Diesel 120cv");
+        // Picking the same model again keeps its versions.
+        context.FindAllEverywhere(".mud-list-item").First(e => e.TextContent.Contains("Volkswagen Golf")).Click();
         context.FindAllEverywhere(".mud-list-item").Single(e => e.TextContent.Trim() == "Berlina 5p 1.6 Diesel 120cv").Click();
 
         page.WaitForAssertion(() => Assert.Equal("Golf", Detail(context).DossierVehicle.ModelDes));
@@ -79,6 +81,10 @@ public class LocationDossierTests
 
         component.WaitForAssertion(() => Assert.Single(context.Dossier(1001).Attachments));
         component.WaitForAssertion(() => Assert.Contains("/assets/icons/pdf_icon.png", component.Markup));
+        // A PDF over 5MB is refused with a message, and the page goes on.
+        component.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[6 * 1024 * 1024], "grande.pdf", contentType: "application/pdf"));
+        component.WaitForAssertion(() => Assert.Contains(context.Get<ISnackbar>().ShownSnackbars, e => e.Message == "Il file grande.pdf supera la dimensione massima di 5MB."));
+        Assert.Single(context.Dossier(1001).Attachments);
         component.FindAll("button").First(e => e.ClassList.Contains("mud-error-text")).Click();
         component.WaitForAssertion(() => Assert.Contains(context.Get<ISnackbar>().ShownSnackbars, e => e.Message == "Allegato cancellato correttamente."));
         Assert.Empty(context.Dossier(1001).Attachments);

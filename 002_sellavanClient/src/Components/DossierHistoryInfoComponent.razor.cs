@@ -17,15 +17,19 @@ namespace sellavan.Client.Components
         public string DossierId
         {
             // DossierId is stored only in the view model, so the parameter and the view model
-            // never diverge.
+            // never diverge. A different dossier has its history loaded on the next parameter set.
             get { return DossierHistoryInfoComponentViewModel.DossierId; }
-            set { DossierHistoryInfoComponentViewModel.DossierId = value; }
+            set
+            {
+                if (value != DossierHistoryInfoComponentViewModel.DossierId)
+                    OnParametersSetAsyncExecuted = false;
+                DossierHistoryInfoComponentViewModel.DossierId = value;
+            }
         }
 
         protected override async Task OnParametersSetAsync()
         {
-            // The history loads only on the first parameter set; later changes to DossierId do not
-            // reload it, so the text keeps showing the first dossier's history.
+            // The history loads on the first parameter set and again whenever DossierId changes.
             if (OnParametersSetAsyncExecuted == false)
             {
                 await DossierHistoryInfoComponentViewModel.RetrieveInfoAsync();

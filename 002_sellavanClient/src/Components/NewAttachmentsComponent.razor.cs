@@ -81,6 +81,11 @@ namespace sellavan.Client.Components
                         uploadedFile.Name = file.Name;
                         uploadedFile.Size = file.Size;
 
+                        if (file.Size > maxAllowedSize)
+                        {
+                            Snackbar.Add($"Il file {file.Name} supera la dimensione massima di 5MB.", Severity.Error);
+                            continue;
+                        }
                         Stream stm = file.OpenReadStream(maxAllowedSize); // adding cancelation token default, 
                         MemoryStream mstm = new MemoryStream();
                         await stm.CopyToAsync(mstm);
@@ -92,7 +97,7 @@ namespace sellavan.Client.Components
 
                     default:
 
-                        break;
+                        continue;
 
                 }
 

@@ -21,13 +21,14 @@ namespace sellavan.Client.ViewModels
         }
         public IEnumerable<BadaVehicleModel>? VehiclesModels { get { return _vehiclesModels; } }
         /// <summary>
-        /// Clears the search results and the model, but a previously chosen version and detail are
-        /// kept.
+        /// Clears the search results, the model and a previously chosen version and detail.
         /// </summary>
         public void ClearData()
         {
             _selectedModel = null;
             _vehiclesModels = null;
+            _selectedVersion = null;
+            _selectedVersionDetail = null;
         }
         /// <summary>
         /// Requires SelectModel and SelectVersionDetail to have run, since both are read without
@@ -52,18 +53,22 @@ namespace sellavan.Client.ViewModels
             _vehiclesModels= await _badaVehicleService.GetVehicleModels(modelDescription);
         }
         /// <summary>
-        /// Drops loaded versions on every model in the list, so at most the selected one has
-        /// versions. Needs RetrieveVehiclesModelsAsync first. Picking the same model again leaves
-        /// its versions null, because the fetch only runs for a different model.
+        /// Drops loaded versions on every other model in the list, so at most the selected one has
+        /// versions. Needs RetrieveVehiclesModelsAsync first. Picking the same model again keeps
+        /// its versions, because the fetch only runs for a different model, which also drops the
+        /// version and detail chosen under the previous one.
         /// </summary>
         public async Task SelectModel(BadaVehicleModel model)
         {
             foreach(BadaVehicleModel m in _vehiclesModels)
             {
-                m.Versions = null;
+                if (m != model)
+                    m.Versions = null;
             }
             if (_selectedModel != model)
             {
+                _selectedVersion = null;
+                _selectedVersionDetail = null;
                 _selectedModel=model;
                 _selectedModel.Versions = await _badaVehicleService.GetVehicleVersions(_selectedModel.VehicleTypeCode, _selectedModel.MakeCode, _selectedModel.ModelCode);
             }
