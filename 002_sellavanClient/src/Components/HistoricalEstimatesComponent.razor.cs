@@ -52,8 +52,8 @@ namespace sellavan.Client.Components
             // First throws when no estimate has this dossier number, and with duplicate numbers
             // only the first match is toggled.
             var e = EstimatesExt.First(n => n.DossierNumber == dossierNumber);
-            // The flag lives on the wrapper row, so rebuilding the list in OnParametersSetAsync
-            // collapses every open detail.
+            // The flag lives on the wrapper row; rebuilding the list in OnParametersSetAsync carries
+            // it over by dossier number.
             e.ShowDetail = !e.ShowDetail;
 
             //Refresh Template
@@ -107,7 +107,9 @@ namespace sellavan.Client.Components
         protected override async Task OnParametersSetAsync()
         {
             // The list is rebuilt on every parameter change because MudTable binds to these
-            // wrappers, which add the per-row ShowDetail flag that the shared model lacks.
+            // wrappers, which add the per-row ShowDetail flag that the shared model lacks; an open
+            // detail stays open.
+            var previous = EstimatesExt;
             EstimatesExt = new List<EstimateExt>();
 
             // HistoricalEstimates must not be null here; an empty sequence simply gives an empty
@@ -126,7 +128,7 @@ namespace sellavan.Client.Components
                     Repairer = i.Repairer,
                     Supervisor = i.Supervisor,
                     TotalAmount = i.TotalAmount,
-                    ShowDetail = false,
+                    ShowDetail = previous?.FirstOrDefault(e => e.DossierNumber == i.DossierNumber)?.ShowDetail ?? false,
                     ReasonForRefusal = i.ReasonForRefusal,
                     AuctionStatus = i.AuctionStatus
                 });

@@ -15,6 +15,8 @@ namespace sellavan.Client.Components
     {
         [Inject]
         ISearchFleetVehicleViewModel SearchFleetVehicleViewModel { get; set; }
+        [Inject]
+        ISnackbar Snackbar { get; set; }
         [Parameter]
         public string Plate { get; set; }
         [Parameter]
@@ -43,9 +45,10 @@ namespace sellavan.Client.Components
             }
             catch (Exception)
             {
-                // A failed search leaves the result null, which renders the loading skeleton
-                // rather than an error.
+                // A failed search leaves the result null, which renders the loading skeleton, and
+                // tells the user that the search failed.
                 SearchFleetVehicleViewModel.SearchVehiclesResult = null;
+                Snackbar.Add("Ricerca del veicolo non riuscita.", Severity.Error);
             }
         }
 

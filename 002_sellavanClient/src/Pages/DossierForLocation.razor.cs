@@ -36,8 +36,8 @@ namespace sellavan.Client.Pages
 
         /// <summary>
         /// One-shot override for the photo check in SendToSupervisor. The first send without
-        /// attachments only warns and sets this flag, so a second click goes through. Nothing sets
-        /// it back to false while the component lives.
+        /// attachments only warns and sets this flag, so a second click goes through. Moving to
+        /// another DossierId sets it back to false.
         /// </summary>
         private bool CanSendWithoutAttachements = false;
 
@@ -231,12 +231,14 @@ namespace sellavan.Client.Pages
 
         /// <summary>
         /// Runs again whenever the route parameter changes. Moving to another DossierId while on
-        /// this page reloads the detail and resets the not-found flag for the new dossier.
+        /// this page reloads the detail and resets the not-found flag and the photo override for
+        /// the new dossier.
         /// </summary>
         protected override async Task OnParametersSetAsync()
         {
             await DossierForLocationViewModel.RetrieveDossierDetailAsync(DossierId);
             DossierForLocationViewModel.VehicleNotFound = false;
+            CanSendWithoutAttachements = false;
         }
 
         private async Task OnCheckFields()

@@ -33,7 +33,8 @@ namespace sellavan.Client.Pages
             // create data byte array variable
             byte[]? myByteArray = new byte[file.Size];
             // call file read method and pass data to variable
-            await file.OpenReadStream(maxAllowedSize: 2097152).ReadExactlyAsync(myByteArray);
+            await using (var stream = file.OpenReadStream(maxAllowedSize: 2097152))
+                await stream.ReadExactlyAsync(myByteArray);
             // parse in base64string
             string base64File = System.Convert.ToBase64String(myByteArray);
 
@@ -65,7 +66,8 @@ namespace sellavan.Client.Pages
             // create data byte array variable
             byte[]? myByteArray = new byte[file.Size];
             // call file read method and pass data to variable
-            await file.OpenReadStream(maxAllowedSize: 2097152).ReadExactlyAsync(myByteArray);
+            await using (var stream = file.OpenReadStream(maxAllowedSize: 2097152))
+                await stream.ReadExactlyAsync(myByteArray);
             // parse in base64string
             string base64File = System.Convert.ToBase64String(myByteArray);
 

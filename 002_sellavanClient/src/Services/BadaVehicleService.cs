@@ -16,7 +16,7 @@ public class BadaVehicleService : HttpClientBase, IBadaVehicleService
     {
     }
 
-    public async Task<IEnumerable<BadaVehicleModel>> GetVehicleModels(string modelDescription) => await Get<IEnumerable<BadaVehicleModel>>("BadaVehicles/GetVehicleModels?modelDescription=" + modelDescription);
+    public async Task<IEnumerable<BadaVehicleModel>> GetVehicleModels(string modelDescription) => await Get<IEnumerable<BadaVehicleModel>>("BadaVehicles/GetVehicleModels?modelDescription=" + Uri.EscapeDataString(modelDescription));
 
     /// <summary>
     /// The three codes together select one model. typeCode is sent under the name vehicleTypeCode.

@@ -108,17 +108,13 @@ namespace sellavan.Client.ViewModels
             return fileResult;
         }
 
-        /// <summary>
-        /// The dateFrom and dateTo parameters are not used; the request takes the DateFrom and
-        /// DateTo properties.
-        /// </summary>
         public async Task<Base64FileResult?> GetStatisticByExtraFilter(int extraFilter, DateTime? dateFrom, DateTime? dateTo, bool extended)
         {
             GetStatisticByExtraFilterModel getStatisticByExtraFilterModel = new GetStatisticByExtraFilterModel()
             {
                 EtraFilterId = extraFilter,
-                DateFrom = DateFrom,
-                DateTo = DateTo,
+                DateFrom = dateFrom,
+                DateTo = dateTo,
                 Extended = extended
             };
             var fileResult = await _statisticService.GetStatisticByExtraFilter(getStatisticByExtraFilterModel);
@@ -126,16 +122,12 @@ namespace sellavan.Client.ViewModels
             return fileResult;
         }
 
-        /// <summary>
-        /// Here too the request is built from the DateFrom and DateTo properties rather than the
-        /// parameters.
-        /// </summary>
         public async Task<Base64FileResult?> GetInvoiceReport(DateTime? dateFrom, DateTime? dateTo)
         {
             GetInvoiceReportModel getInvoiceReportModel = new GetInvoiceReportModel()
             {
-                DateFrom = DateFrom,
-                DateTo = DateTo
+                DateFrom = dateFrom,
+                DateTo = dateTo
             };
             var fileResult = await _statisticService.GetInvoiceReport(getInvoiceReportModel);
 
