@@ -111,6 +111,11 @@ public class StatisticsAndDashboardTests
         page.FindAll(".mud-chip").First(e => e.TextContent.StartsWith("Prev. validati")).Click();
         page.WaitForAssertion(() => Assert.True(Vendors() < all));
 
+        // Switching the supervisors off and on brings the chips back selected, and the chart counts them.
+        page.FindComponent<DashboardSupervisors>().Find(".mud-switch input").Change(false);
+        page.FindComponent<DashboardSupervisors>().Find(".mud-switch input").Change(true);
+        page.WaitForAssertion(() => Assert.Equal(all, Vendors()));
+
         // The first box is the first supervisor's.
         page.FindAll(".mud-checkbox input")[0].Change(false);
         page.WaitForAssertion(() => Assert.Contains("Attesa (1)", page.Markup));

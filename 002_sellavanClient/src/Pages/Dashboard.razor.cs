@@ -66,13 +66,20 @@ namespace sellavan.Client.Pages
                 return;
             }
             _data = await DashboardHttpRepository.GetDashboardData(from, to, _vehicleSubType == 0 ? null : _vehicleSubType);
-            _supervisors = _data.GetSupervisors().ToArray();
-            _statuses = Selected?.Counters.Select(e => e.Status).Where(e => e > 0).ToList() ?? [];
+            OnSupervisorsSelectedChanged(_data.GetSupervisors());
             _dossierTypes = AllDossierTypes;
             _loads++;
         }
 
-        private void OnSupervisorsSelectedChanged(IEnumerable<string> supervisors) => _supervisors = supervisors.ToArray();
+        /// <summary>
+        /// The counters follow the supervisors, so each new selection, a new array that keys the
+        /// counters panel, starts every status selected again, as the panel's chips show.
+        /// </summary>
+        private void OnSupervisorsSelectedChanged(IEnumerable<string> supervisors)
+        {
+            _supervisors = supervisors.ToArray();
+            _statuses = Selected?.Counters.Select(e => e.Status).Where(e => e > 0).ToList() ?? [];
+        }
 
         private void OnCountersSelectedChanged(IEnumerable<int> statuses) => _statuses = statuses.ToList();
 
