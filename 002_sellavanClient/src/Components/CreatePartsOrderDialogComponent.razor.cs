@@ -74,23 +74,23 @@ public partial class CreatePartsOrderDialogComponent : ComponentBase
 
         Snackbar.Add($"Validato il preventivo del riparatore {repairer.Name}", Severity.Success);
 
-        StringJsonResult jsonRsult = await CreatePartsOrderViewModel.CreateOrder(model);
+        StringJsonResult createOrderJsonResult = await CreatePartsOrderViewModel.CreateOrder(model);
 
         // ErrorLevel above 1 counts as failure and skips the mail. 1 is shown as a warning but the
         // mail is still sent, and 0 counts as success.
-        if (jsonRsult.ErrorLevel > 1)
+        if (createOrderJsonResult.ErrorLevel > 1)
         {
-            Snackbar.Add(jsonRsult.Result, Severity.Error);
+            Snackbar.Add(createOrderJsonResult.Result, Severity.Error);
         }
         else
         {
-            if (jsonRsult.ErrorLevel == 0)
+            if (createOrderJsonResult.ErrorLevel == 0)
             {
                 Snackbar.Add("Ordine creato", Severity.Success);
             }
             else
             {
-                Snackbar.Add(jsonRsult.Result, Severity.Warning);
+                Snackbar.Add(createOrderJsonResult.Result, Severity.Warning);
             }
 
             StringJsonResult sendMailResult = await CreatePartsOrderViewModel.SendMail(model.RepairerDossierId);

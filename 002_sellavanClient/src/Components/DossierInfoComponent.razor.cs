@@ -13,7 +13,7 @@ namespace sellavan.Client.Components
         public string Npratica { get; set; }
 
         private bool resetValueOnEmptyText;
-        private string value1 { get; set; }
+        private string dossierType { get; set; }
         private bool coerceText;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -42,14 +42,14 @@ namespace sellavan.Client.Components
                     {
                         field.OpenComponent<MudAutocomplete<string>>(23);
                         field.AddAttribute(24, "Label", "Tipo pratica");
-                        field.AddAttribute(25, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<string>>>(Search1));
+                        field.AddAttribute(25, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<string>>>(SearchDossierTypes));
                         // Both flags are never assigned here, so they stay false: clearing the
                         // text does not reset the value, and typed text is not replaced by the
                         // selected value.
                         field.AddAttribute(26, "ResetValueOnEmptyText", resetValueOnEmptyText);
                         field.AddAttribute(27, "CoerceText", coerceText);
-                        field.AddAttribute(28, "Value", value1);
-                        field.AddAttribute(29, "ValueChanged", EventCallback.Factory.Create<string>(this, v => value1 = v));
+                        field.AddAttribute(28, "Value", dossierType);
+                        field.AddAttribute(29, "ValueChanged", EventCallback.Factory.Create<string>(this, v => dossierType = v));
                         field.CloseComponent();
                     });
 
@@ -101,7 +101,7 @@ namespace sellavan.Client.Components
         /// Empty or null search text returns all types; otherwise a case-insensitive substring
         /// match, so "mecc" finds "Meccanica".
         /// </summary>
-        private async Task<IEnumerable<string>> Search1(string value, CancellationToken cancellationToken)
+        private async Task<IEnumerable<string>> SearchDossierTypes(string value, CancellationToken cancellationToken)
         {
             // The short delay makes the method genuinely asynchronous, as the autocomplete expects
             // a Task.

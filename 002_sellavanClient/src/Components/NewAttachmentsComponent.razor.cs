@@ -112,13 +112,13 @@ namespace sellavan.Client.Components
 
         private async Task DeleteAttachment(Attachment attachment)
         {
-            var IsSucess = await DossierAttachmentsViewModel.DeleteAttachment(attachment.Id);
+            var deleteResult = await DossierAttachmentsViewModel.DeleteAttachment(attachment.Id);
 
             // A null response or a blank Result counts as success. Any other text is the error
             // shown to the user.
-            if (IsSucess != null && !string.IsNullOrWhiteSpace(IsSucess.Result))
+            if (deleteResult != null && !string.IsNullOrWhiteSpace(deleteResult.Result))
             {
-                Snackbar.Add(IsSucess.Result, severity: Severity.Error);
+                Snackbar.Add(deleteResult.Result, severity: Severity.Error);
             }
             else
             {
@@ -189,7 +189,7 @@ namespace sellavan.Client.Components
             await JSRuntime.InvokeVoidAsync("showBase64ImageInNewWindow", imgbase64);
         }
 
-        private async void ShowImageInNewWindow2(Attachment attachment)
+        private async void ShowAttachmentInNewWindow(Attachment attachment)
         {
             // Zips have no preview and are skipped.
             if (attachment.Name.ToLower().EndsWith("pdf"))

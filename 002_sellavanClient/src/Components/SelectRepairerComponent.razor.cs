@@ -44,7 +44,7 @@ namespace sellavan.Client.Components
         /// <summary>
         /// The brief delay makes the search genuinely asynchronous for the autocomplete.
         /// </summary>
-        private async Task<IEnumerable<Repairer>> Search1(string value, CancellationToken cancellationToken)
+        private async Task<IEnumerable<Repairer>> SearchRepairers(string value, CancellationToken cancellationToken)
         {
             await Task.Delay(1);
             // if text is null or empty, show complete list
@@ -85,7 +85,7 @@ namespace sellavan.Client.Components
                 {
                     item.OpenComponent<MudAutocomplete<Repairer>>(5);
                     item.AddAttribute(6, "Label", "Riparatore");
-                    item.AddAttribute(7, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<Repairer>>>(Search1));
+                    item.AddAttribute(7, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<Repairer>>>(SearchRepairers));
                     item.AddAttribute(8, "Placeholder", "Carrozzeria Rossi");
                     item.AddAttribute(9, "ToStringFunc", new Func<Repairer, string>(e => e != null ? e.Name + " " + e.Address : null));
                     item.AddAttribute(10, "Variant", Variant.Outlined);

@@ -70,11 +70,11 @@ namespace sellavan.Client.ViewModels
 
             if (Suppliers != null)
             {
-                var tsuppliers = Suppliers.ToList();
+                var suppliers = Suppliers.ToList();
 
-                tsuppliers.Insert(0, new PartsOrderSupplier() { Id = 0, Name = "" });
+                suppliers.Insert(0, new PartsOrderSupplier() { Id = 0, Name = "" });
 
-                Suppliers = tsuppliers.ToList();
+                Suppliers = suppliers;
             }
 
 
