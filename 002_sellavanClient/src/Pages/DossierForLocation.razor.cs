@@ -189,7 +189,7 @@ namespace sellavan.Client.Pages
 
             // An empty or whitespace string means success. Any other text is shown as the error,
             // and the user stays on the page.
-            var error = await DossierForLocationViewModel.SenDossierToSupervisor();
+            var error = await DossierForLocationViewModel.SendDossierToSupervisor();
             if (!string.IsNullOrWhiteSpace(error))
             {
                 Snackbar.Add(error, Severity.Error);

@@ -120,7 +120,7 @@ namespace sellavan.Client.Pages
             await ShowResult(await DossiersViewModel.AuthorizeDossier(dossier.Id), "Preventivo autorizzato.");
 
         private async Task SendToAuthority(DossierInfo dossier) =>
-            await ShowResult(await DossiersViewModel.ChooseDamageEstimateWithAuthoriry(dossier.Id), "Preventivo inviato all'authority.");
+            await ShowResult(await DossiersViewModel.ChooseDamageEstimateWithAuthority(dossier.Id), "Preventivo inviato all'authority.");
 
         private async Task Reject(DossierInfo dossier)
         {

@@ -96,10 +96,7 @@ public class DossierService : HttpClientBase, IDossierService
 		return await Get<string>("Dossier/CreateDossier");
 		}
 
-	/// <summary>
-	/// The method name and the endpoint it posts to are spelled differently.
-	/// </summary>
-	public async Task<string> SenDossierToSupervisor(SendDossierToSupervisorRequestModel model)
+	public async Task<string> SendDossierToSupervisor(SendDossierToSupervisorRequestModel model)
 		{
 		return await Post<string>("Dossier/SendDossierToSupervisor", model);
 		}

@@ -32,7 +32,7 @@ namespace sellavan.Client.Services {
         /// <summary>
         /// The returned string is the server reply text; callers show or check it themselves.
         /// </summary>
-        Task<string> SenDossierToSupervisor(SendDossierToSupervisorRequestModel model);
+        Task<string> SendDossierToSupervisor(SendDossierToSupervisorRequestModel model);
         Task<string> AssignDossier(AssignDossierRequestModel model);
         /// <summary>
         /// Returns the new dossier's id as a string.

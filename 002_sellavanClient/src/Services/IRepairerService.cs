@@ -5,6 +5,6 @@ namespace sellavan.Client.Services {
     /// Looks up one repairer by numeric id.
     /// </summary>
     public interface IRepairerService {
-        Task<Repairer> GetRepairer(int repeirerId);
+        Task<Repairer> GetRepairer(int repairerId);
     }
 }

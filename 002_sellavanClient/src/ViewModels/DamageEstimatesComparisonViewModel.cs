@@ -73,9 +73,9 @@ namespace sellavan.Client.ViewModels
         {
             return await _dossierService.UpdateAttention(dossierId, attention);
         }
-        public async Task<StringJsonResult?> UpdateUnderAttention(string dossierId, bool underAtteontion)
+        public async Task<StringJsonResult?> UpdateUnderAttention(string dossierId, bool underAttention)
         {
-            return await _dossierService.UnderAttention(dossierId, underAtteontion);
+            return await _dossierService.UnderAttention(dossierId, underAttention);
         }
     }
 }

@@ -25,9 +25,9 @@ namespace sellavan.Client.ViewModels
         {
             _dossierDetail = await _dossierService.GetDossierDetail(dossierId);      
         }
-        public async Task<string> SenDossierToSupervisor()
+        public async Task<string> SendDossierToSupervisor()
         {
-            return await _dossierService.SenDossierToSupervisor(new SendDossierToSupervisorRequestModel { DossierDetail = _dossierDetail});
+            return await _dossierService.SendDossierToSupervisor(new SendDossierToSupervisorRequestModel { DossierDetail = _dossierDetail});
         }
         public IEnumerable<Attachment>? Attachments { get { return _attachments; } }
         public bool VehicleNotFound { get; set; }

@@ -149,7 +149,7 @@ namespace sellavan.Client.ViewModels
             }
         }
 
-        public async Task<StringJsonResult> ChooseDamageEstimateWithAuthoriry(string dossierParentId)
+        public async Task<StringJsonResult> ChooseDamageEstimateWithAuthority(string dossierParentId)
         {
             var theOnlyOneDamageEstimate = await GetTheOnlyOneDamageEstimate(dossierParentId);
             if (theOnlyOneDamageEstimate != null)

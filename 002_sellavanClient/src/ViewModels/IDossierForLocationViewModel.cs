@@ -10,7 +10,7 @@ namespace sellavan.Client.ViewModels {
         DossierDetail DossierDetail { get; }
         Task RetrieveDossierDetailAsync(string dossierId);
         Task RetrieveAttachmentsDetailAsync(string dossierId);
-        Task<string> SenDossierToSupervisor();
+        Task<string> SendDossierToSupervisor();
         IEnumerable<DossierDetail.Attachment> Attachments { get; }
         Task AddAttachment(DossierDetail.Attachment attachment);
         /// <summary>

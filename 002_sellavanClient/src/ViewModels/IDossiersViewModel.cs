@@ -25,7 +25,7 @@ namespace sellavan.Client.ViewModels {
         /// </summary>
         Task<string> CloneDossierForSupervisor(string dossierId);
         Task<StringJsonResult> AuthorizeDossier(string dossierId);
-        Task<StringJsonResult> ChooseDamageEstimateWithAuthoriry(string dossierId);
+        Task<StringJsonResult> ChooseDamageEstimateWithAuthority(string dossierId);
         Task<StringJsonResult> RejectDossier(string dossierId, string reasonForReject);
         Task<StringJsonResult> UnlockDossier(string dossierId, string reasonForUnLock);
         Task<Base64FileResult> PrintDamageEstimate(string dossierId);
