@@ -18,19 +18,19 @@ namespace sellavan.Shared.Models
         /// </summary>
         public string DossierTypeString()
         {
-            switch (DossierType)
+            switch ((DossierTypes)DossierType)
             {
-                case 1:
+                case DossierTypes.BodyShop:
                     return "Carrozzeria";
-                case 2:
+                case DossierTypes.Mechanical:
                     return "Meccanica";
-                case 3:
+                case DossierTypes.Tyres:
                     return "Gomme";
-                case 7:
+                case DossierTypes.Glass:
                     return "Cristalli";
-                case 8:
+                case DossierTypes.Transport:
                     return "Trasporto";
-                case 10:
+                case DossierTypes.OcmWarranty:
                     return "Garanzia";
                 default:
                     return "";

@@ -57,17 +57,17 @@ namespace sellavan.Client.Components
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(group =>
             {
                 group.OpenComponent<MudRadio<string>>(5);
-                group.AddAttribute(6, "Value", "E");
+                group.AddAttribute(6, "Value", SendTyreOnBoardRequestModel.Summery);
                 group.AddAttribute(7, "ChildContent", (RenderFragment)(radio => radio.AddContent(8, "Estive")));
                 group.CloseComponent();
 
                 group.OpenComponent<MudRadio<string>>(10);
-                group.AddAttribute(11, "Value", "I");
+                group.AddAttribute(11, "Value", SendTyreOnBoardRequestModel.Winter);
                 group.AddAttribute(12, "ChildContent", (RenderFragment)(radio => radio.AddContent(13, "Invernali")));
                 group.CloseComponent();
 
                 group.OpenComponent<MudRadio<string>>(15);
-                group.AddAttribute(16, "Value", "F");
+                group.AddAttribute(16, "Value", SendTyreOnBoardRequestModel.FourSeasons);
                 group.AddAttribute(17, "ChildContent", (RenderFragment)(radio => radio.AddContent(18, "4 Stagioni")));
                 group.CloseComponent();
             }));
