@@ -77,7 +77,7 @@ public static class FormatterHelper
         if (DateOnly.TryParse(value, out DateOnly dt))
             return dt.ToString("dd-MM-yy");
 
-        return value.ToString();
+        return value;
     }
 
     /// <summary>

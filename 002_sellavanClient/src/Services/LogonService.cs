@@ -17,9 +17,7 @@ namespace sellavan.Client.Services
         public async Task<LoginResult> GetToken(string userName, string password)
         {
             var result = await _http.PostAsJsonAsync("login/GetToken", new Credentials { UserName = userName, Password = password });
-            var content = result.Content;
-
-            return await content.ReadFromJsonAsync<LoginResult>();
+            return await result.Content.ReadFromJsonAsync<LoginResult>();
         }
     }
     public class LogonServiceMock : ILogonService

@@ -55,9 +55,7 @@ namespace sellavan.Client.ViewModels
                 DateFrom = DateFrom,
                 DateTo = DateTo
             };
-            var result = await _statisticService.GetStatisticsDossiersCounters(requestModel);
-
-            _statisticDossiersCounters = result;
+            _statisticDossiersCounters = await _statisticService.GetStatisticsDossiersCounters(requestModel);
         }
 
 
@@ -74,9 +72,7 @@ namespace sellavan.Client.ViewModels
                 DateTo = dateTo,
                 Type = type
             };
-            var fileResult = await _statisticService.GetStatistic(getStatisticRequestModel);
-
-            return fileResult;
+            return await _statisticService.GetStatistic(getStatisticRequestModel);
         }
 
 
@@ -89,9 +85,7 @@ namespace sellavan.Client.ViewModels
                 Type = type,
                 RepairerId = repairerId,
             };
-            var fileResult = await _statisticService.GetStatisticByRepairer(getStatisticRequestModel);
-
-            return fileResult;
+            return await _statisticService.GetStatisticByRepairer(getStatisticRequestModel);
         }
 
 
@@ -103,9 +97,7 @@ namespace sellavan.Client.ViewModels
                 Month = month,
                 Year = year
             };
-            var fileResult = await _statisticService.GetStatisticsDossiersSummary(getStatisticsDossiersSummaryRequestModel);
-
-            return fileResult;
+            return await _statisticService.GetStatisticsDossiersSummary(getStatisticsDossiersSummaryRequestModel);
         }
 
         public async Task<Base64FileResult?> GetStatisticByExtraFilter(int extraFilter, DateTime? dateFrom, DateTime? dateTo, bool extended)
@@ -117,9 +109,7 @@ namespace sellavan.Client.ViewModels
                 DateTo = dateTo,
                 Extended = extended
             };
-            var fileResult = await _statisticService.GetStatisticByExtraFilter(getStatisticByExtraFilterModel);
-
-            return fileResult;
+            return await _statisticService.GetStatisticByExtraFilter(getStatisticByExtraFilterModel);
         }
 
         public async Task<Base64FileResult?> GetInvoiceReport(DateTime? dateFrom, DateTime? dateTo)
@@ -129,9 +119,7 @@ namespace sellavan.Client.ViewModels
                 DateFrom = dateFrom,
                 DateTo = dateTo
             };
-            var fileResult = await _statisticService.GetInvoiceReport(getInvoiceReportModel);
-
-            return fileResult;
+            return await _statisticService.GetInvoiceReport(getInvoiceReportModel);
         }
 
     }
