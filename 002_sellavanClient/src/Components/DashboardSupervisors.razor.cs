@@ -88,7 +88,7 @@ public class DashboardSupervisors : ComponentBase
             // Copies the names into a new list, so removing from the selection never alters the
             // Supervisors parameter. This runs only once, on the first set where Supervisors is
             // non-null.
-            _selectedSupervisors = Supervisors.Select(e => e).ToList();
+            _selectedSupervisors = Supervisors.ToList();
         }
     }
 

@@ -94,7 +94,7 @@ namespace sellavan.Client.Components
             // Breakpoint values are ordered, so Sm and anything narrower count as small; this flag
             // only changes the column widths in BuildColGroup, while the table's own Breakpoint
             // decides the stacked layout.
-            isSmall = breakpoint <= Breakpoint.Sm ? true : false;
+            isSmall = breakpoint <= Breakpoint.Sm;
             // The breakpoint service calls back outside the renderer's context, so the re-render
             // has to be marshalled through InvokeAsync.
             InvokeAsync(StateHasChanged);

@@ -193,7 +193,7 @@ namespace sellavan.Client.Components
         {
             // Zips have no preview and are skipped.
             if (attachment.Name.ToLower().EndsWith("pdf"))
-                await JSRuntime.InvokeVoidAsync("showBase64PdfInNewWindow2", attachment.Base64Image);
+                await JSRuntime.InvokeVoidAsync("showBase64PdfInNewWindow", attachment.Base64Image);
             else if (!attachment.Name.ToLower().EndsWith("zip"))
                 await JSRuntime.InvokeVoidAsync("showBase64ImageInNewWindow", attachment.Base64Image);
         }

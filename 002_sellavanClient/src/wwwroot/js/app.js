@@ -24,7 +24,7 @@ window.showBase64ImageInNewWindow = function (base64) {
     win.document.body.appendChild(img);
 };
 
-window.showBase64PdfInNewWindow2 = function (base64) {
+window.showBase64PdfInNewWindow = function (base64) {
     window.open(URL.createObjectURL(base64ToBlob(base64, "application/pdf")));
 };
 
