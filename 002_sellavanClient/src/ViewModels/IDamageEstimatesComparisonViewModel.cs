@@ -32,6 +32,6 @@ namespace sellavan.Client.ViewModels {
         /// </summary>
         Task<StringJsonResult> UpdateUnderAttention(string dossierId, bool underAttention);
         Task<StringJsonResult> UpdateExtraFilter(string dossierId, int extraFilter);
-        Task<StringJsonResult> UpdateAttention(string dossierId, int attemption);
+        Task<StringJsonResult> UpdateAttention(string dossierId, int attention);
     }
 }
